@@ -1,0 +1,33 @@
+namespace Fenroza.Lib.Model
+{
+   /// <summary>
+   /// One opening block of a branch on a given day.
+   /// </summary>
+   public class SucursalHorarioDeTrabajo
+   {
+      public int     SucursalId           { get; set; }
+      public int     DiaNumero            { get; set; }
+      public string  DiaNombre            { get; set; }
+      /// <summary>
+      /// The hours are held twice, as strings and as numbers, and ToString uses only the numbers.
+      /// </summary>
+      public string  HoraInicio           { get; set; }
+      public int     HoraInicioHora       { get; set; }
+      public int     HoraInicioMinutos    { get; set; }
+      public string  HoraFinal            { get; set; }
+      public int     HoraFinalHora        { get; set; }
+      public int     HoraFinalMinutos     { get; set; }
+      //------------------------------------------------------------------
+      public SucursalHorarioDeTrabajo()
+      {
+         SucursalId = 0;
+      }
+      //------------------------------------------------------------------
+      public override string ToString()
+      {
+         // Minutes are not zero-padded, so 9:05 shows as "9:5" and 8:00 as "8:0".
+         return DiaNombre + " " + HoraInicioHora.ToString() + ":" + HoraInicioMinutos.ToString() + " - " + HoraFinalHora.ToString() + ":" + HoraFinalMinutos.ToString();
+      }
+      //------------------------------------------------------------------
+   }
+}

@@ -1,0 +1,55 @@
+using Fenroza.Lib.Model;
+using Fenroza.ViewModels.Lib;
+using Rg.Plugins.Popup.Services;
+using System;
+using System.Threading.Tasks;
+using System.Windows.Input;
+using Xamarin.Forms;
+using Xamarin.Essentials;
+
+namespace Fenroza.ViewModels
+{
+    /// <summary>
+    /// Row view model for one useful link.
+    /// </summary>
+    public class EnlaceDeInteresViewModel : ViewModelBase
+    {
+        public EnlaceDeInteresViewModel(INavigation navigation, EnlaceDeInteres enlaceDeInteres)
+        {
+            Navigation = navigation;
+            this.enlaceDeInteres = enlaceDeInteres;
+        }
+
+        EnlaceDeInteres enlaceDeInteres;
+
+        public bool IsVisibleDescripcion
+        {
+            get 
+            {
+                if (!string.IsNullOrEmpty(enlaceDeInteres.Descripcion)) 
+                {
+                    return true;
+                }
+                return false;
+            }
+        }
+
+        public string Nombre { get { return enlaceDeInteres.Nombre; } }
+        public string Descripcion { get { return enlaceDeInteres.Descripcion; } }
+
+
+        public ICommand CommandAbrirUrl => new DelegateCommand(async () => await AbrirUrlAsyc());
+
+        /// <summary>
+        /// A null or empty Url does nothing; a non-empty Url that is not absolute makes the Uri
+        /// constructor throw.
+        /// </summary>
+        private async Task AbrirUrlAsyc()
+        {
+            if (!string.IsNullOrEmpty(enlaceDeInteres.Url)) 
+            {
+                Device.OpenUri(new Uri(enlaceDeInteres.Url));
+            }
+        }
+    }
+}

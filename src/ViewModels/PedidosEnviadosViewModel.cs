@@ -1,0 +1,79 @@
+using System;
+using System.Collections.ObjectModel;
+using System.Threading.Tasks;
+using Fenroza.ViewModels.Lib;
+using Xamarin.Forms;
+using System.Windows.Input;
+using Fenroza.Lib.WebServices;
+using Fenroza.Lib.Model;
+
+namespace Fenroza.ViewModels
+{
+    /// <summary>
+    /// Loads and lists the buyer's sent orders, with an empty-list message and busy state.
+    /// </summary>
+    public class PedidosEnviadosViewModel : ViewModelBase
+    {
+        public ObservableCollection<PedidoEnviadoViewModel> Pedidos { get; set; }
+
+        private bool _IsVisibleMensaje;
+        public bool IsVisibleMensaje { get => _IsVisibleMensaje; set { _IsVisibleMensaje = value; RaisePropertyChanged(nameof(IsVisibleMensaje)); } }
+
+        public PedidosEnviadosViewModel()
+        {
+            Pedidos = new ObservableCollection<PedidoEnviadoViewModel>();
+            IsVisibleMensaje = false;
+            IsBusy = false;
+            IsVisibleRealizarOperacion = true;
+        }
+
+        /// <summary>
+        /// Clears the list before the request so stale orders never show alongside a reload in
+        /// progress.
+        /// </summary>
+        public async Task LoadPedidos()
+        {
+            IsBusy = true;
+            IsVisibleRealizarOperacion = false;
+            IsVisibleMensaje = false;
+
+            Pedidos.Clear();
+
+            try
+            {
+                var pedidosEnviadosWebService = new ClientePedidosEnviadosWebService();
+                await pedidosEnviadosWebService.Consultar();
+
+
+                foreach (var item in pedidosEnviadosWebService.getPedidos())
+                {
+                    Pedidos.Add(new PedidoEnviadoViewModel(item));
+                }
+            }
+            catch (Exception)
+            {
+                // On failure a new collection replaces the bound one without a change
+                // notification, so the view keeps the cleared old list; either way it is empty.
+                Pedidos = new ObservableCollection<PedidoEnviadoViewModel>();
+            }
+
+            // The empty message shows both when there are no orders and when loading failed.
+            IsVisibleMensaje = Pedidos.Count == 0;
+            IsBusy = false;
+            // Reload is hidden during loading, which keeps repeated taps from starting overlapping
+            // loads.
+            IsVisibleRealizarOperacion = true;
+        }
+
+        public ICommand CommandRecargarPedidos
+        {
+            get
+            {
+                return new DelegateCommand(async () =>
+                {
+                    await LoadPedidos();
+                });
+            }
+        }
+    }
+}

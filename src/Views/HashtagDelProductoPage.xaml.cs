@@ -1,0 +1,35 @@
+using Fenroza.Lib.Interfaces;
+using Fenroza.Models;
+using Fenroza.ViewModels;
+using System.Collections;
+using System.Collections.Generic;
+
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace Fenroza.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class HashtagDelProductoPage : ContentPage, IHastagDelProducto
+    {
+        INavigation IHastagDelProducto.Navigation { get => Navigation; }
+        private HashtagDelProductoViewModel vm;
+        public HashtagDelProductoPage(ProductoBuscadoViewModel productoBuscadoViewModel)
+        {
+            vm = new HashtagDelProductoViewModel(this, productoBuscadoViewModel);
+            BindingContext = vm;
+            InitializeComponent();
+            // Runs after InitializeComponent, which creates hashtagDePortada; assigning
+            // ItemsSource here replaces the XAML Hashtags binding. The cast is needed because
+            // Picker.ItemsSource is typed IList.
+            hashtagDePortada.ItemsSource = (IList)TiendaOnlineViewModel.Current.GetHashtags();
+        }
+
+        /// <summary>
+        /// Left empty, so calls through IHastagDelProducto change nothing on this page.
+        /// </summary>
+        public void ActualizarVista()
+        {
+        }
+    }
+}

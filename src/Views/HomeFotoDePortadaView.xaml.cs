@@ -1,0 +1,20 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using Fenroza.Models;
+using Fenroza.ClasesGenericas;
+
+namespace Fenroza.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class HomeFotoDePortadaView : ContentView
+    {
+        /// <summary>
+        /// The bound image Source comes from the BindingContext inherited from the parent, since
+        /// none is set here.
+        /// </summary>
+        public HomeFotoDePortadaView()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,91 @@
+using Fenroza.CustomControls;
+using Fenroza.Helper;
+using Fenroza.Lib.Interfaces;
+using Fenroza.Lib.Model;
+using Fenroza.Lib.Model.HelperModels;
+using Fenroza.Lib.Services;
+using Fenroza.ViewModels;
+using System;
+using System.Threading.Tasks;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace Fenroza.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class ProductoBuscadoView : ContentView, IListaBase, IVista
+    { 
+        ProductoBuscado productoBuscado;
+        public IProductosFavoritos IproductosFavoritos { get; set; }
+        public ProductoBuscadoView(ProductoBuscado productoBuscado)
+        {
+            // BindingContext is set before InitializeComponent so the XAML bindings resolve
+            // against this view model on first load; the child ProductoBuscadoIconosView inherits
+            // it too.
+            this.BindingContext = new ProductoBuscadoViewModel(productoBuscado);
+            InitializeComponent();
+            // Favourites interface starts unset; callers assign it after construction.
+            IproductosFavoritos = null;
+            this.productoBuscado = productoBuscado;
+
+            // buttonSimilares only exists after InitializeComponent, so the handler must be
+            // attached after it.
+            buttonSimilares.Clicked += ButtonSimilares_Clicked;
+            ActualizarVista();
+        }
+        /// <summary>
+        /// Parameterless constructor for XAML use: no view model, no click handler and
+        /// productoBuscado stays null.
+        /// </summary>
+        public ProductoBuscadoView()
+        {
+            InitializeComponent();
+        }
+
+        public void ActualizarVista()
+        {
+     
+        }
+
+        private void ProductoBuscadoView_BindingContextChanged(object sender, EventArgs e)
+        {
+           
+        }
+
+        private async void ButtonSimilares_Clicked(object sender, EventArgs e)
+        {
+          
+        }
+
+        private async void AgregarOrQuitarFavorito()
+        {
+           
+
+        }
+
+        public void RefrescarLista()
+        {
+          
+        }
+
+        public void EliminarItem(object item)
+        {
+           
+        }
+
+        internal void DejarDeVisualizarFavorito()
+        {
+           
+        }
+
+        internal void VisualizarFavorito()
+        {
+          
+        }
+
+        internal async Task RaisePropertyChangedConUserSesion()
+        {
+           
+        }
+    }
+}
