@@ -4,10 +4,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Plugin.Media;
 
-using Fenroza.Data;
-using Fenroza.Models;
 using Fenroza.Views;
-using Fenroza.Styles;
 using Fenroza.ViewModels;
 
 namespace Fenroza

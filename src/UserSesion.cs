@@ -211,6 +211,22 @@ public class UserSesion : ResultadoWebService
     }
 
     /// <summary>
+    /// Función que retorna si el usuario se le está permitido acceder a Gestión de Pedidos por Facturar
+    /// </summary>
+    internal bool IsPermisoPedidosPorFacturar()
+    {
+        return userSesion.IsPermiso(Permiso.Gestion_de_pedidos_por_facturar);
+    }
+
+    /// <summary>
+    /// Función que retorna si el usuario se le está permitido acceder a Gestión de Pedidos por Despachar
+    /// </summary>
+    internal bool IsPermisoPedidosPorDespachar()
+    {
+        return userSesion.IsPermiso(Permiso.Gestion_de_pedidos_por_despachar);
+    }
+
+    /// <summary>
     /// Función que retorna si el usuario se le está permitido acceder a Gestión de Asignación de Permisos
     /// </summary>
     internal bool IsPermisoGestionDeAsignacionDePermisos()
@@ -226,7 +242,7 @@ public class UserSesion : ResultadoWebService
     {
         // Returns on the first match; an empty Permisos list yields false.
         List<int> list_permisos_administrativos = new List<int> {
-            1, 2, 3, 4, 5, 8, 9, 10, 11, 12, 13, 14, 15, 18
+            1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13, 14, 15, 18
         };
 
         foreach (int permiso_id in list_permisos_administrativos)

@@ -4,7 +4,6 @@ using Fenroza.Lib.Model;
 using Fenroza.Lib.WebServices;
 using Fenroza.Lib.WebServices.Base;
 using Fenroza.Views;
-using Fenroza.Views.Lib;
 using Fenroza.ViewModels.Lib;
 using Newtonsoft.Json;
 using System;

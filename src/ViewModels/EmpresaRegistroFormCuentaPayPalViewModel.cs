@@ -5,7 +5,6 @@ using Newtonsoft.Json;
 using Fenroza.Lib.Model;
 using Fenroza.Lib.WebServices;
 using Fenroza.Lib.WebServices.Base;
-using Fenroza.Services.Windows;
 using Fenroza.ViewModels.Lib;
 using System.Collections.Generic;
 using Xamarin.Forms;

@@ -3,7 +3,6 @@ using Xamarin.Forms;
 using System.Windows.Input;
 using Fenroza.ViewModels.Lib;
 using Fenroza.Lib.Model;
-using Fenroza.Lib.ViewModels.Base;
 using System.Threading.Tasks;
 using Fenroza.Views;
 using Acr.UserDialogs;

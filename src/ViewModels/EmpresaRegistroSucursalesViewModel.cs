@@ -1,9 +1,7 @@
 using Fenroza.Lib.Interfaces;
 using Fenroza.Lib.Model;
-using Fenroza.Lib.ViewModels.Base;
 using Fenroza.ViewModels.Lib;
 using Fenroza.Views;
-using Fenroza.Views.Componentes;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

@@ -361,15 +361,15 @@ namespace Fenroza.ViewModels
             this.IsVisibleRealizarOperacion = false;
             try
             {
-                Lib.WebServices.Base.WebService webService = new Lib.WebServices.Base.WebService("console/guardarFotoDePortada.php");
+                Fenroza.Lib.WebServices.Base.WebService webService = new Fenroza.Lib.WebServices.Base.WebService("console/guardarFotoDePortada.php");
                 
                 webService.AddParametroJson("ClienteTokenSecurity", UserSesion.userSesion.TokenSecurity);
-                webService.AddParametroJson("EmpresaId", Lib.WebServices.Base.WebService.EmpresaId.ToString());
+                webService.AddParametroJson("EmpresaId", Fenroza.Lib.WebServices.Base.WebService.EmpresaId.ToString());
                 // The stream is read only when a new image was picked. Otherwise the request has
                 // no "Imagen" key.
                 if (this.IsActualizarImagen)
                 {
-                    webService.AddParametroJson("Imagen", Lib.WebServices.Base.WebService.GetBinario(this.mediaFileImagen.GetStream()));
+                    webService.AddParametroJson("Imagen", Fenroza.Lib.WebServices.Base.WebService.GetBinario(this.mediaFileImagen.GetStream()));
                 }
                 webService.AddParametroJson("EmpresaGrupoId", this.FormFotoDePortada.GetEmpresaGrupoId().ToString());
                 webService.AddParametroJson("ApiKeyId", this.FormFotoDePortada.GetApiKeyId().ToString());

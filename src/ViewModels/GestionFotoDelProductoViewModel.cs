@@ -1,7 +1,6 @@
 using Plugin.Media.Abstractions;
 using Fenroza.Lib.Clases;
 using Fenroza.Lib.Model;
-using Fenroza.Lib.Utils;
 using Fenroza.Lib.WebServices.Base;
 using Fenroza.ViewModels.Lib;
 using System;
@@ -156,7 +155,7 @@ namespace Fenroza.ViewModels
                     await webService.SendPostJsonAsync();
                     if (webService.StatusCodeIs200())
                     {
-                        HttpRespuesta httpRespuesta = webService.GetHttpRespuesta();
+                        HttpResponse httpRespuesta = webService.GetHttpRespuesta();
                         // A 200 status alone is not enough: the server's result must also report
                         // success before the photo is cleared locally.
                         ResultadoWebService resultadoWebService = JsonConvert.DeserializeObject<ResultadoWebService>(httpRespuesta.Content);

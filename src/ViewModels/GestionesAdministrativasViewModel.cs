@@ -4,10 +4,7 @@ using System.Collections.ObjectModel;
 using Fenroza.ViewModels.Lib;
 using Xamarin.Forms;
 using Fenroza.Lib.Model;
-using Fenroza.Lib.Utils;
 using Fenroza.Lib.WebServices.Base;
-using Fenroza.Models;
-using Fenroza.Views.Cuenta;
 using Fenroza.Lib.Clases;
 using Fenroza.Views.InterEmpresas;
 

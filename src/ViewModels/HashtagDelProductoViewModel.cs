@@ -1,7 +1,6 @@
 using Acr.UserDialogs;
 using Newtonsoft.Json;
 using Fenroza.Lib.Clases;
-using Fenroza.Lib.Exceptions;
 using Fenroza.Lib.Interfaces;
 using Fenroza.Lib.Model;
 using Fenroza.Lib.WebServices.Base;

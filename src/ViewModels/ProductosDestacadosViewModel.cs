@@ -11,7 +11,6 @@ using Fenroza.Views;
 using Xamarin.Essentials;
 using Fenroza.Lib.WebServices.Base;
 using Rg.Plugins.Popup.Services;
-using Fenroza.Lib.Helpers;
 
 namespace Fenroza.ViewModels
 {

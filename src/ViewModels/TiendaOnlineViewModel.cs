@@ -4,7 +4,6 @@ using Plugin.Media;
 using Rg.Plugins.Popup.Services;
 using Fenroza.Lib.Clases;
 using Fenroza.Lib.DinamicLink.Base;
-using Fenroza.Lib.Interfases;
 using Fenroza.Lib.Model;
 using Fenroza.Lib.WebServices;
 using Fenroza.Lib.WebServices.Base;

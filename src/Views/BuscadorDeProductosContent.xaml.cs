@@ -10,13 +10,11 @@ using System.Threading.Tasks;
 using Fenroza.Lib.Model;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Fenroza.Lib.DataBase;
 
 using Fenroza.Lib.WebServices;
 using Fenroza.Lib.WebServices.Base;
 using Xamarin.Essentials;
 using Xamarin.Forms.OpenWhatsApp;
-using Fenroza.Lib.WebServices.TiempoDeEspera;
 
 namespace Fenroza.Views
 {

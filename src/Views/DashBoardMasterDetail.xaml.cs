@@ -1,6 +1,5 @@
 using Acr.UserDialogs;
 using Fenroza.Lib.Clases;
-using Fenroza.Lib.DataBase;
 using Fenroza.Lib.Interfaces;
 using Fenroza.Lib.Model;
 using Fenroza.Lib.WebServices.Base;
@@ -205,9 +204,9 @@ namespace Fenroza.Views
                     } else if (item.Title.Equals("Inicio")) {
                         // Home reuses the single HomeContent instance built in the constructor
                         // instead of creating a new page.
-                        Detail = new NavigationPage(item.Page);
+                        Detail = new NavigationPage((Page)item.Page);
                     } else if (item.Page != null) {
-                        Detail = new NavigationPage(item.Page);
+                        Detail = new NavigationPage((Page)item.Page);
                     } else {
                         // Items with only a TargetType get a fresh page on each selection. The
                         // type needs a public parameterless constructor.

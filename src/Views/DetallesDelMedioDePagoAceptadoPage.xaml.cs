@@ -3,16 +3,11 @@ using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
 using Rg.Plugins.Popup.Extensions;
 using Fenroza.ViewModels;
-using Fenroza.Models;
 using Acr.UserDialogs;
-using Fenroza.Lib;
-using Fenroza.Lib.Models;
 using Fenroza.Lib.WebServices;
-using Fenroza.Lib.Models.DB;
 using Fenroza.Lib.WebServices.Base;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using Fenroza.Lib.WebServices.Notification;
 
 using Xamarin.Forms.Xaml;
 

@@ -1,5 +1,4 @@
 using Acr.UserDialogs;
-using Fenroza.Lib;
 using Fenroza.Lib.WebServices;
 using Fenroza.Lib.WebServices.Base;
 using Fenroza.ViewModels;

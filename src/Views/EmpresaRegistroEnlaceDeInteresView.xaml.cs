@@ -1,7 +1,5 @@
-using Fenroza.Lib;
 using Fenroza.Lib.Interfaces;
 using Fenroza.Lib.Model;
-using Fenroza.Lib.Service;
 using Fenroza.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

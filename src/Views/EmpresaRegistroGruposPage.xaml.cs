@@ -1,8 +1,6 @@
 using Fenroza.Lib.Interfaces;
 using Fenroza.Lib.Model;
-using Fenroza.Services.Backend;
 using Fenroza.ViewModels;
-using Fenroza.Views.Popup;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

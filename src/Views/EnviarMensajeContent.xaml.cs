@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using Fenroza.Lib;
 using Fenroza.Lib.Model;
 using Fenroza.Lib.WebServices;
 using Fenroza.Lib.WebServices.Base;

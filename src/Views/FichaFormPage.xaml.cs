@@ -6,15 +6,8 @@ using Acr.UserDialogs;
 using Plugin.Media.Abstractions;
 using Rg.Plugins.Popup.Pages;
 using Fenroza.ViewModels;
-using Fenroza.Lib.Accesorios;
-using Fenroza.Lib.Servicios;
-using Fenroza.Popups;
-using Fenroza.IoC;
-using Fenroza.Proxys;
 using Fenroza.Lib.Model;
 using Fenroza.Lib.Interfaces;
-using Fenroza.Controls;
-using Fenroza.Lib.Vistas;
 
 namespace Fenroza.Views
 {

@@ -1,6 +1,5 @@
 using Fenroza.Lib.Model;
 using Fenroza.ViewModels;
-using Fenroza.Views.Popups;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

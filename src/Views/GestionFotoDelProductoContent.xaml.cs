@@ -2,7 +2,6 @@ using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Plugin.Media;
-using Fenroza.Model;
 using System.ComponentModel;
 using Acr.UserDialogs;
 using Fenroza.ViewModels;

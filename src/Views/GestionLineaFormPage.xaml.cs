@@ -1,5 +1,4 @@
 using Fenroza.Lib.Model;
-using Fenroza.Lib.Services;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Essentials;
@@ -7,7 +6,6 @@ using Fenroza.ViewModels;
 using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
 using Acr.UserDialogs;
-using Fenroza.Lib.ViewModels;
 
 namespace Fenroza.Views
 {

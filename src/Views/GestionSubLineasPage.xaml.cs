@@ -1,7 +1,6 @@
 using Rg.Plugins.Popup.Extensions;
 using Fenroza.Lib.Interfaces;
 using Fenroza.Lib.Model;
-using Fenroza.Lib.Util;
 using Fenroza.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -1,5 +1,4 @@
 using Fenroza.Lib.Interfaces;
-using Fenroza.Models;
 using Fenroza.ViewModels;
 using System.Collections;
 using System.Collections.Generic;

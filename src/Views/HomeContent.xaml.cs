@@ -1,9 +1,5 @@
-using Fenroza.Lib.DataBaseAdapter;
-using Fenroza.Lib.Lenguajes;
 using Fenroza.Lib.Model;
-using Fenroza.Lib.Responses;
 using Fenroza.ViewModels;
-using Fenroza.Popup;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

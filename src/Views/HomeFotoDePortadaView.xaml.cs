@@ -1,7 +1,5 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Fenroza.Models;
-using Fenroza.ClasesGenericas;
 
 namespace Fenroza.Views
 {

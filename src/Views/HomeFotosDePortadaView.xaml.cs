@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Fenroza.Models;
-using Fenroza.ClasesGenericas;
 
 namespace Fenroza.Views
 {

@@ -2,7 +2,6 @@ using Fenroza.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using System;
-using Fenroza.DependencyServices;
 
 namespace Fenroza.Views
 {

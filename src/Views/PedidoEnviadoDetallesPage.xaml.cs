@@ -1,4 +1,3 @@
-using Fenroza.Models;
 using Fenroza.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

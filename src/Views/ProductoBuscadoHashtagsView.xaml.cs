@@ -1,7 +1,5 @@
 using Fenroza.CustomControls;
 using Fenroza.Lib.Model;
-using Fenroza.Lib.Services;
-using Fenroza.Utils;
 using Fenroza.ViewModels;
 using System;
 using Xamarin.Forms;

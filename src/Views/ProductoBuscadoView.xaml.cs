@@ -1,9 +1,6 @@
 using Fenroza.CustomControls;
-using Fenroza.Helper;
 using Fenroza.Lib.Interfaces;
 using Fenroza.Lib.Model;
-using Fenroza.Lib.Model.HelperModels;
-using Fenroza.Lib.Services;
 using Fenroza.ViewModels;
 using System;
 using System.Threading.Tasks;

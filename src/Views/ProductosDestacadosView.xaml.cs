@@ -1,5 +1,4 @@
 using Fenroza.ViewModels;
-using Fenroza.Views.Listas;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

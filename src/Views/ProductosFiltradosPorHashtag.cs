@@ -3,7 +3,6 @@ using Acr.UserDialogs;
 using Rg.Plugins.Popup.Extensions;
 using Fenroza.Lib.Model;
 using Fenroza.Lib.WebServices.Base;
-using Fenroza.Popups;
 using Fenroza.ViewModels;
 using Xamarin.Forms;
 

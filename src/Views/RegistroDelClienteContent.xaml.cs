@@ -1,4 +1,3 @@
-using Fenroza.Abstracts;
 using Fenroza.Helpers;
 using Fenroza.Lib.Model;
 using Fenroza.Lib.WebServices;
@@ -78,7 +77,7 @@ namespace Fenroza.Views
         async void LoadPickerItemsSources()
         {
             this.pais.ItemsSource = new ColeccionWebService().GetListPaises();
-            this.tipoPersona.ItemsSource = new ColeccionWebService().GetListTiposDePersonas(isMenuRegistrarse: 1);
+            this.tipoPersona.ItemsSource = new ColeccionWebService().GetListTiposDePersonas(1);
             this.tipoGenero.ItemsSource = new ColeccionWebService().GetListTiposDeGeneros();
             this.fechaDeNacimientoMes.ItemsSource = new Meses();
 

@@ -1,7 +1,6 @@
 using Fenroza.Lib.Model;
 using Fenroza.Lib.WebServices;
 using Fenroza.Lib.WebServices.Base;
-using Fenroza.Lib.WebServices.Securitys;
 using System;
 using System.Threading.Tasks;
 using Xamarin.Forms;

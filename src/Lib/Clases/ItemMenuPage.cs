@@ -1,5 +1,4 @@
 using Fenroza.Lib.Interfaces;
-using Fenroza.Lib.Views;
 
 namespace Fenroza.Lib.Clases
 {

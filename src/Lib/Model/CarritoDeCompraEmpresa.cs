@@ -1,4 +1,3 @@
-using Fenroza.Lib.Statics;
 using Fenroza.Lib.WebServices.Base;
 using Fenroza.ViewModels;
 using System;

@@ -14,6 +14,8 @@ namespace Fenroza.Lib.Model
       public static int Gestion_de_fotos_de_productos = 3;
       public static int Gestion_de_pedidos_recibidos = 4;
       public static int Gestion_de_pagos_recibidos = 5;
+      public static int Gestion_de_pedidos_por_facturar = 6;
+      public static int Gestion_de_pedidos_por_despachar = 7;
       public static int Gestion_de_productos_destacados = 8;
       public static int Gestion_de_fotos_de_portada = 9;
       public static int Gestion_de_busquedas_sin_resultados = 10;
