@@ -51,6 +51,30 @@ namespace Fenroza.Tests
         }
 
         /// <summary>
+        /// Deja en el dispositivo la tienda abierta y, si se dan, las credenciales, como tras un uso anterior de la app:
+        /// el próximo arranque abre esa tienda e inicia la sesión en silencio.
+        /// </summary>
+        public void Recordar(int empresaId, string usuario = null, string password = null)
+        {
+            Xamarin.Essentials.SecureStorage.SetAsync("UltimoEmpresaId", empresaId.ToString()).Wait();
+            if (usuario != null)
+            {
+                Xamarin.Essentials.SecureStorage.SetAsync("Username", usuario).Wait();
+                Xamarin.Essentials.SecureStorage.SetAsync("Password", password).Wait();
+            }
+        }
+
+        /// <summary>Una prueba de un solo arranque en una tienda ya elegida, con la sesión de un usuario si se da.</summary>
+        public static void Ejecutar(int empresaId, string usuario, string password, Func<Arranque, Task> cuerpo)
+        {
+            using (var prueba = new Prueba())
+            {
+                prueba.Recordar(empresaId, usuario, password);
+                prueba.Arrancar(cuerpo);
+            }
+        }
+
+        /// <summary>
         /// Arranca la app desde el host y ejecuta el cuerpo, un método estático de una clase de pruebas, en su hilo de interfaz.
         /// </summary>
         public void Arrancar(Func<Arranque, Task> cuerpo, params string[] args)
