@@ -7,6 +7,7 @@ using Plugin.Media;
 using Fenroza.Views;
 using Fenroza.ViewModels;
 
+[assembly: XamlCompilation(XamlCompilationOptions.Compile)]
 namespace Fenroza
 {
     public partial class App : Application
