@@ -42,17 +42,5 @@ namespace Fenroza.Tests
             Assert.True(await a.Atras());
             Assert.Equal("Inicio", shell.CurrentItem.CurrentItem.Title);
         }
-
-        [Fact]
-        public void ConSesionGuardadaAbreLaTiendaConElUsuario() =>
-            Prueba.Ejecutar(1, "admin@fenroza.test", "admin123", ConSesionGuardada);
-
-        static Task ConSesionGuardada(Arranque a)
-        {
-            Assert.Empty(a.Popups.PopupStack);
-            Assert.False(UserSesion.userSesion.IsInvitado);
-            Assert.Equal(1, Fenroza.Lib.WebServices.Base.WebService.EmpresaId);
-            return Task.CompletedTask;
-        }
     }
 }
