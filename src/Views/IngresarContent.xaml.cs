@@ -38,17 +38,19 @@ namespace Fenroza.Views
         }
 
         /// <summary>
-        /// This only closes this popup. It opens no password-recovery screen of its own.
+        /// Closes this popup; the user menu page under it opens the password-recovery screen.
         /// </summary>
         private async void OnRenovarPasswordClicked()
         {
             await PopupNavigation.Instance.PopAsync(animate: true);
+            (Shell.Current.CurrentPage as MenuDelUsuarioPage).OpenPageRenovarPassword();
         }
 
         private async void ButtonRegistrarse_Clicked(object sender, EventArgs e)
         {
-            // Like the password label, this only closes the popup.
+            // Like the password label, this closes the popup and lets the user menu page open the form.
             await PopupNavigation.Instance.PopAsync(true);
+            (Shell.Current.CurrentPage as MenuDelUsuarioPage).OpenPageRegistrarCliente();
         }
 
         private async void ButtonAcceder_Clicked(object sender, EventArgs e)
