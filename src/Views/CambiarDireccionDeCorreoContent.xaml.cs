@@ -53,14 +53,13 @@ namespace Fenroza.Views
                         {
                             if (result.IsOperacionExitosa)
                             {
-                                // The form is cleared before leaving the page so the password does
-                                // not stay in the entry, then the dashboard shows the success
-                                // message.
+                                // The form is cleared and the page shows the success message
+                                // before leaving, so the password does not stay in the entry.
                                 Limpiar();
 
-                                this.SendBackButtonPressed();
+                                await DisplayAlert("Exito", result.Mensaje, "Aceptar");
 
-                                DashBoardMasterDetail.MasterDetail.ClienteOperacionExitosa(result.Mensaje);
+                                await Navigation.PopAsync();
 
                                 return;
                             }

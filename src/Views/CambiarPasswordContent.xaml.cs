@@ -51,8 +51,8 @@ namespace Fenroza.Views
                                 UserSesion.userSesion.TokenSecurity = resultado.ClienteTokenSecurityNuevo;
                                 // The new token must be stored before going back, since later
                                 // requests read it from UserSesion.
-                                base.SendBackButtonPressed();
-                                DashBoardMasterDetail.MasterDetail.ClienteCambioDePasswordExitoso(resultado.Mensaje);
+                                await DisplayAlert("Exito", resultado.Mensaje, "Aceptar");
+                                await Navigation.PopAsync();
                             }
                             else
                             {
