@@ -186,7 +186,7 @@ namespace Fenroza.Views
                             {
                                 // Updates the session's name to match what was saved, so the rest
                                 // of the app shows the edited name.
-                                UserSesion.userSesion.Nombre = this.getNombreOrRazonSocial();
+                                ViewModels.TiendaOnlineViewModel.Current.NombreDelCliente = this.getNombreOrRazonSocial();
                                 base.SendBackButtonPressed();
                             }
                             else
