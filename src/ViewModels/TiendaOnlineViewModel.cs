@@ -595,6 +595,7 @@ namespace Fenroza.ViewModels
                  * Permisos
                  */
                 UserSesion.userSesion.Permisos = tiendaOnline.PermisosAsignados;
+                if (Shell.Current?.FlyoutHeader is AppShellFlyoutHeader cabecera) await ((AppShellFlyoutHeaderViewModel)cabecera.BindingContext).ActualizarVista();
 
                 /**
                 * Mostrar la foto de portada

@@ -9,8 +9,8 @@ namespace Fenroza.Views
         public AppShellFlyoutHeader ()
         {
             // The context is set before InitializeComponent, so XAML bindings start against the
-            // shared TiendaOnlineViewModel.Current instance.
-            BindingContext = ViewModels.TiendaOnlineViewModel.Current;
+            // header's view model; TiendaOnlineViewModel refreshes it when a shop loads.
+            BindingContext = new ViewModels.AppShellFlyoutHeaderViewModel(Navigation);
             InitializeComponent ();
         }
     }

@@ -51,7 +51,7 @@ namespace Fenroza.Views
 
         private async void ButtonSimilares_Clicked(object sender, EventArgs e)
         {
-          
+            await Application.Current.MainPage.Navigation.PushAsync(new BuscadorDeProductosContent(productoBuscado.Generico, is_similares: true));
         }
 
         private async void AgregarOrQuitarFavorito()
