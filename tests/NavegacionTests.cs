@@ -35,6 +35,23 @@ namespace Fenroza.Tests
             return Task.CompletedTask;
         }
 
+        [Fact]
+        public void J3_UnEnlaceDeTiendaAbreEsaTiendaYQuedaElegida()
+        {
+            using var p = new Prueba();
+            p.Arrancar(EnLaTiendaDelEnlace, "https://tienda.example/app?acctionName=tienda&empresaId=2");
+            p.Arrancar(EnLaTiendaDelEnlace);
+        }
+
+        static Task EnLaTiendaDelEnlace(Arranque a)
+        {
+            Assert.Empty(a.Popups.PopupStack);
+            Assert.Equal(2, WebService.EmpresaId);
+            Assert.IsType<HomeContent>(a.PaginaActual);
+            Assert.Equal("Bodega La Esquina", TiendaOnlineViewModel.Current.TitleHome);
+            return Task.CompletedTask;
+        }
+
         // ---------------------------------------------------------------- J4 compartir la tienda
 
         [Fact]
@@ -116,6 +133,23 @@ namespace Fenroza.Tests
             Assert.Equal("Zulia", ((EmpresaGrupo)Selector(a).SelectedItem).Nombre);
             Assert.Equal(2, WebService.EmpresaGrupoId);
             return Task.CompletedTask;
+        }
+
+        [Fact]
+        public void J7_LaRegionLimitaLosProductosALasSucursalesDelGrupo() => Prueba.Ejecutar(1, null, null, RegionEnLaBusqueda);
+
+        static async Task RegionEnLaBusqueda(Arranque a)
+        {
+            Selector(a).SelectedIndex = 1;
+            await a.Esperar();
+            await Buscar(a, "amoxicilina");
+            Assert.Empty(TiendaOnlineViewModel.Current.ProductosBuscadosEnHome);
+            Assert.Contains(a.Dialogos.Mensajes, m => m.Contains("no genero ningún resultado"));
+
+            await Buscar(a, "atamel");
+            var sucursales = TiendaOnlineViewModel.Current.ProductosBuscadosEnHome.Single().Sucursales;
+            Assert.Equal("Farmacia Demo Maracaibo", sucursales.Single().SucursalNombre);
+            Assert.Equal(2, Prueba.Datos.Filas("UltimosGruposSeleccionados").Single().Entero("EmpresaGrupoId"));
         }
 
         // ---------------------------------------------------------------- J8 buscador de la portada
