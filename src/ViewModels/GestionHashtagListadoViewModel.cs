@@ -376,6 +376,7 @@ namespace Fenroza.ViewModels
             {
                 WebService categoriasWebService = new WebService("coleccion/hashtag.php");
                 categoriasWebService.AddParametroJson("EmpresaId", Empresa.EmpresaId.ToString());
+                categoriasWebService.AddParametroJson("ClienteTokenSecurity", UserSesion.userSesion.TokenSecurity);
                 categoriasWebService.AddParametroJson("IsMostrarTodos", "1");
                 await categoriasWebService.SendPostJsonAsync();
                 if (categoriasWebService.StatusCodeIs200())
@@ -396,6 +397,7 @@ namespace Fenroza.ViewModels
         internal void AddHashtag(Hashtag Hashtag)
         {
             Hashtags.Add(Hashtag);
+            EnumerarOrden();
             ReloadHashtags();
         }
 
