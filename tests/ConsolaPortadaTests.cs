@@ -150,5 +150,236 @@ namespace Fenroza.Tests
             Assert.Equal(new[] { "#medicamentos", "#ofertas", "#cuidadopersonal" }, HashtagsEnLaPortada(a));
             return Task.CompletedTask;
         }
+
+        // ------------------------------------------------------------------ J41 fotos de portada
+
+        static List<GestionFotoDePortadaView> FilasDeFotos(Page listado) =>
+            listado.FindByName<StackLayout>("fotosDePortada").Children.OfType<GestionFotoDePortadaView>().ToList();
+
+        [Fact]
+        public void J41_FotoDePortadaSeAgregaSeVeEnLaPortadaYSeElimina()
+        {
+            using var p = new Prueba();
+            p.Recordar(1, Admin, AdminClave);
+            p.Arrancar(AgregarFotoDePortada);
+            var fila = Prueba.Datos.Filas("FotosDePortada").Single(f => f.Texto("Titulo") == "Día de la madre");
+            Assert.Equal(1, fila.Entero("EmpresaGrupoId"));
+            Assert.Contains("/media/subidas/portadas/", fila.Texto("NameFoto"));
+            Environment.SetEnvironmentVariable("FENROZA_PRUEBA_FOTO", fila.Texto("NameFoto"));
+
+            p.Arrancar(VerYEliminarFotoDePortada);
+            Assert.Null(Prueba.Datos.Buscar("FotosDePortada", "Id", fila.Entero("Id")));
+        }
+
+        static async Task AgregarFotoDePortada(Arranque a)
+        {
+            var listado = await AbrirConsola(a, "Fotos de portada");
+            Assert.IsType<GestionFotosDePortadaPage>(listado);
+            Assert.Equal(4, FilasDeFotos(listado).Count);
+
+            listado.Boton("Agregar").SendClicked();
+            await a.Esperar();
+            var form = Assert.IsType<GestionFotoDePortadaFormularioPage>(a.PaginaActual);
+            Prueba.Foto();
+            form.Boton("Cargar imagen").SendClicked();
+            await a.Esperar();
+            form.Buscar<Entry>(e => e.Placeholder == "Ingrese el titulo o deje en blanco").Text = "Día de la madre";
+            var grupos = form.FindByName<ContentView>("empresaGrupo").Buscar<Picker>();
+            grupos.SelectedIndex = grupos.ItemsSource.Cast<Fenroza.Lib.Model.EmpresaGrupo>().ToList().FindIndex(g => g.Nombre == "Caracas");
+            form.Boton("Guardar datos").SendClicked();
+            await a.Esperar();
+
+            Assert.Same(listado, a.PaginaActual);
+            var filas = FilasDeFotos(listado);
+            Assert.Equal(5, filas.Count);
+            Assert.Contains(filas, f => f.FindByName<Label>("titulo").Text == "Día de la madre" && f.FindByName<Label>("empresaGrupoNombre").Text == "Caracas");
+        }
+
+        static async Task VerYEliminarFotoDePortada(Arranque a)
+        {
+            var carrusel = HomeContentActual(a).Buscar<CarouselView>();
+            var fuentes = carrusel.ItemsSource.Cast<object>().Select(f => ((UriImageSource)carrusel.Elemento(f).Buscar<Image>().Source).Uri.ToString());
+            Assert.Contains(Environment.GetEnvironmentVariable("FENROZA_PRUEBA_FOTO"), fuentes);
+
+            var listado = await AbrirConsola(a, "Fotos de portada");
+            var fila = FilasDeFotos(listado).Single(f => f.FindByName<Label>("titulo").Text == "Día de la madre");
+            a.Respuestas.Enqueue("Si");
+            Etiqueta(fila, "Eliminar foto").Tocar();
+            await a.Esperar();
+            Assert.False(fila.IsVisible);
+        }
+
+        // ------------------------------------------------------------------ J42 permisos por usuario
+
+        [Fact]
+        public void J42_PermisosDadosPorCorreoAparecenEnLaConsolaDelUsuario()
+        {
+            using var p = new Prueba();
+            p.Recordar(1, Admin, AdminClave);
+            p.Arrancar(AsignarPermisosAlCliente);
+            Assert.Equal(new[] { 1, 10 }, Prueba.Datos.PermisosDe(2, 1));
+
+            p.Recordar(1, Cliente, ClienteClave);
+            p.Arrancar(ConsolaDelCliente);
+        }
+
+        static async Task AsignarPermisosAlCliente(Arranque a)
+        {
+            var pagina = await AbrirConsola(a, "Asignación de permisos");
+            Assert.IsType<AsignacionDePermisosPage>(pagina);
+            Assert.Single(pagina.Buscar<AsignacionDePermisosUsuariosView>().Descendientes().OfType<AsignacionDePermisoUsuarioView>());
+
+            pagina.Boton("Asignar").SendClicked();
+            await a.Esperar();
+            Assert.Contains("Disculpa: Debes indicar una dirección de correo", a.Alertas);
+            Assert.Empty(a.Popups.PopupStack);
+
+            pagina.Buscar<Entry>().Text = Cliente;
+            pagina.Boton("Asignar").SendClicked();
+            await a.Esperar();
+            var ventana = Assert.IsType<AsignacionDePermisosListadoPermisosView>(a.PaginaActual);
+            foreach (var permiso in ventana.Descendientes().OfType<AsignacionDePermisosPermisoView>())
+                if (new[] { "Gestión de reclamos y sugerencias", "Gestión de búsquedas sin resultados" }.Contains(permiso.Buscar<Label>().Text))
+                    permiso.Buscar<Switch>().IsToggled = true;
+            ventana.Boton("Guardar").SendClicked();
+            await a.Esperar();
+            Assert.Contains("Exito: Se guardaron los permisos de Ana Pérez.", a.Alertas);
+            Assert.Contains("Ana Pérez", pagina.Buscar<AsignacionDePermisosUsuariosView>().Descendientes().OfType<Label>().Select(l => l.Text));
+        }
+
+        static async Task ConsolaDelCliente(Arranque a)
+        {
+            Assert.Equal("Ana Pérez", UserSesion.userSesion.Nombre);
+            var consola = await AbrirConsola(a);
+            Assert.Equal(new[] { "Reclamos y sugerencias", "Busquedas sin resultados" }, Opciones(consola).Select(o => o.Nombre));
+        }
+
+        // ------------------------------------------------------------------ J43 reclamos y sugerencias
+
+        [Fact]
+        public void J43_ReclamoDelClienteSeRespondeDesdeLaConsola() => Prueba.Ejecutar(1, Admin, AdminClave, ResponderReclamo);
+
+        static async Task ResponderReclamo(Arranque a)
+        {
+            var pagina = await AbrirConsola(a, "Reclamos y sugerencias");
+            Assert.IsType<GestionReclamosAndSugerenciasPage>(pagina);
+            var actualizar = pagina.Boton("Actualizar");
+            Assert.True(actualizar.IsEnabled);
+            actualizar.SendClicked();
+            Assert.False(actualizar.IsEnabled);
+            await a.Esperar();
+            Assert.True(actualizar.IsEnabled);
+
+            var mensaje = pagina.FindByName<StackLayout>("resultado").Children.Cast<GestionReclamoAndSugerenciaView>().Single();
+            Etiqueta(mensaje, "Ana Pérez");
+            Etiqueta(mensaje, "Horario de la Sede Este");
+            var entrada = mensaje.Buscar<Entry>();
+            ((IElementController)entrada).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, true);
+            var enviar = mensaje.Boton("Enviar respuesta");
+            Assert.True(enviar.IsVisible && enviar.Parent.Parent is VisualElement bloque && bloque.IsVisible);
+
+            entrada.Text = new string('a', 501);
+            Assert.False(enviar.IsEnabled);
+            Etiqueta(mensaje, "501/500");
+
+            entrada.Text = "Gracias por su sugerencia, la estamos evaluando.";
+            a.Respuestas.Enqueue("Si");
+            enviar.SendClicked();
+            await a.Esperar();
+            Assert.False(((VisualElement)entrada.Parent).IsVisible);
+            Etiqueta(mensaje, "Gracias por su sugerencia, la estamos evaluando.");
+
+            var fila = Prueba.Datos.Buscar("ReclamosOrSugerencias", "ReclamoOrSugerenciaId", 1);
+            Assert.True(fila.Bool("IsRespondido"));
+            Assert.Equal("Gracias por su sugerencia, la estamos evaluando.", fila.Texto("Respuesta"));
+            Assert.Equal("Carlos Administrador", fila.Texto("RespondidoPor"));
+        }
+
+        // ------------------------------------------------------------------ J44 búsquedas sin resultados
+
+        [Fact]
+        public void J44_BusquedasSinResultadosDesdeUnaFecha()
+        {
+            using var p = new Prueba();
+            string ayer = DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd HH:mm:ss");
+            Prueba.Datos.Agregar("BusquedasSinResultados", new JsonObject { ["EmpresaId"] = 1, ["Texto"] = "jarabe de miel", ["Fecha"] = ayer, ["Cantidad"] = 3 });
+            Prueba.Datos.Agregar("BusquedasSinResultados", new JsonObject { ["EmpresaId"] = 1, ["Texto"] = "Jarabe de miel ", ["Fecha"] = DateTime.Now.AddDays(-2).ToString("yyyy-MM-dd HH:mm:ss"), ["Cantidad"] = 1 });
+            Prueba.Datos.Agregar("BusquedasSinResultados", new JsonObject { ["EmpresaId"] = 1, ["Texto"] = "aspirina forte", ["Fecha"] = "2020-01-05 10:00:00", ["Cantidad"] = 1 });
+            Prueba.Datos.Agregar("BusquedasSinResultados", new JsonObject { ["EmpresaId"] = 2, ["Texto"] = "pan dulce", ["Fecha"] = ayer, ["Cantidad"] = 1 });
+            Environment.SetEnvironmentVariable("FENROZA_PRUEBA_FECHA", ayer);
+            p.Recordar(1, Admin, AdminClave);
+            p.Arrancar(ConsultarBusquedasSinResultados);
+        }
+
+        static async Task ConsultarBusquedasSinResultados(Arranque a)
+        {
+            var pagina = await AbrirConsola(a, "Busquedas sin resultados");
+            Assert.IsType<GestionBusquedasSinResultadosContent>(pagina);
+            pagina.Buscar<DatePicker>().Date = DateTime.Today.AddDays(-7);
+            pagina.Boton("Consultar").SendClicked();
+            await a.Esperar();
+
+            var fila = pagina.FindByName<StackLayout>("resultado").Children.Single();
+            Assert.Equal(new[] { "jarabe de miel", "4", Environment.GetEnvironmentVariable("FENROZA_PRUEBA_FECHA") },
+                fila.Descendientes().OfType<Label>().Select(l => l.Text));
+        }
+
+        // ------------------------------------------------------------------ reglas
+
+        [Fact]
+        public void HashtagSinNombreOSinPermisoNoSeGuarda() => Prueba.Ejecutar(1, Admin, AdminClave, GuardarHashtagInvalido);
+
+        static async Task GuardarHashtagInvalido(Arranque a)
+        {
+            var listado = await AbrirConsola(a, "Hashtags de portada");
+            listado.Boton("Agregar").SendClicked();
+            await a.Esperar();
+            var form = (GestionHashtagFormPage)a.PaginaActual;
+            form.Boton("Agregar nuevo hashtag").SendClicked();
+            await a.Esperar();
+            Assert.Contains("Disculpa: Debe indicar el nombre del hashtag.", a.Alertas);
+
+            Prueba.Datos.AsignarPermisos(1, 1, Prueba.Datos.PermisosDe(1, 1).Where(id => id != Permiso.Hashtag));
+            form.Buscar<Entry>().Text = "sinpermiso";
+            form.Boton("Agregar nuevo hashtag").SendClicked();
+            await a.Esperar();
+            Assert.Contains("Disculpa: No tiene permiso para realizar esta operación.", a.Alertas);
+            Assert.Same(form, a.PaginaActual);
+            Assert.Equal(5, Prueba.Datos.Filas("Hashtags").Count);
+        }
+
+        [Fact]
+        public void PermisosParaUnCorreoNoRegistrado() => Prueba.Ejecutar(1, Admin, AdminClave, AsignarACorreoDesconocido);
+
+        static async Task AsignarACorreoDesconocido(Arranque a)
+        {
+            var pagina = await AbrirConsola(a, "Asignación de permisos");
+            pagina.Buscar<Entry>().Text = "nadie@fenroza.test";
+            pagina.Boton("Asignar").SendClicked();
+            await a.Esperar();
+            var ventana = (AsignacionDePermisosListadoPermisosView)a.PaginaActual;
+            ventana.Descendientes().OfType<AsignacionDePermisosPermisoView>().First().Buscar<Switch>().IsToggled = true;
+            ventana.Boton("Guardar").SendClicked();
+            await a.Esperar();
+            Assert.Contains("Disculpa: No hay un usuario registrado con la dirección de correo nadie@fenroza.test.", a.Alertas);
+            Assert.Single(Prueba.Datos.Filas("UsuariosPermisos"));
+        }
+
+        [Fact]
+        public void SinElPermisoLaConsolaNoEntregaLosDatos() => Prueba.Ejecutar(1, Admin, AdminClave, ConsolaSinPermiso);
+
+        static async Task ConsolaSinPermiso(Arranque a)
+        {
+            var reclamos = await AbrirConsola(a, "Reclamos y sugerencias");
+            Assert.Single(reclamos.FindByName<StackLayout>("resultado").Children);
+            Prueba.Datos.AsignarPermisos(1, 1, Prueba.Datos.PermisosDe(1, 1).Where(id => id != Permiso.ReclamosYSugerencias && id != Permiso.FotosDePortada));
+            reclamos.Boton("Actualizar").SendClicked();
+            await a.Esperar();
+            Assert.Empty(reclamos.FindByName<StackLayout>("resultado").Children);
+
+            await a.Atras();
+            await TocarOpcion(a, a.PaginaActual, "Fotos de portada");
+            Assert.Empty(FilasDeFotos(a.PaginaActual));
+        }
     }
 }
