@@ -113,6 +113,11 @@ namespace Fenroza.ViewModels
             }
         }
 
+        /// <summary>
+        /// Como en EmpresaRegistroViewModel: visible solo mientras la empresa es nueva (EmpresaId 0)
+        /// </summary>
+        public bool IsVisibleNotaLlegadoAlPunto => EmpresaRegistroGruposViewModel.EmpresaId == 0;
+
         public string TextButtonGuardar
         {
             get
