@@ -134,8 +134,17 @@ namespace Fenroza.Tests
             // La tienda nueva está en el listado de tiendas, en revisión.
             TiendaOnlineViewModel.Current.CommandSeleccionarOtraEmpresa.Execute(null);
             await a.Esperar();
-            var tiendas = EmpresasPage.Current.Buscar<CollectionView>().ItemsSource.Cast<EmpresaViewModel>();
-            Assert.Equal("En revisión", tiendas.Single(t => t.Nombre == "Farmacia Nueva").StatusNombre);
+            var lista = EmpresasPage.Current.Buscar<CollectionView>();
+            var nueva = lista.ItemsSource.Cast<EmpresaViewModel>().Single(t => t.Nombre == "Farmacia Nueva");
+            Assert.Equal("En revisión", nueva.StatusNombre);
+
+            // Abierta desde el listado, su portada muestra sus medios de pago y su red social.
+            lista.Elemento(nueva).Buscar<Frame>(f => f.GestureRecognizers.Count > 0).Tocar();
+            await a.Esperar();
+            var tienda = TiendaOnlineViewModel.Current;
+            Assert.Equal("Farmacia Nueva", tienda.TitleHome);
+            Assert.Equal(new[] { "Efectivo", "Transferencia bancaria", "PayPal" }, tienda.MediosDePagosAceptados.Select(m => m.Nombre));
+            Assert.Single(tienda.RedesSociales);
         }
 
         [Fact]
