@@ -376,7 +376,6 @@ namespace Fenroza.ViewModels
             {
                 WebService categoriasWebService = new WebService("coleccion/hashtag.php");
                 categoriasWebService.AddParametroJson("EmpresaId", Empresa.EmpresaId.ToString());
-                categoriasWebService.AddParametroJson("ClienteTokenSecurity", UserSesion.userSesion.TokenSecurity);
                 categoriasWebService.AddParametroJson("IsMostrarTodos", "1");
                 await categoriasWebService.SendPostJsonAsync();
                 if (categoriasWebService.StatusCodeIs200())

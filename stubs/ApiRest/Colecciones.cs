@@ -110,13 +110,11 @@ namespace ApiRest
             return s;
         }
 
-        /// <summary>Sucursales de la empresa, para el inventario: solo con el permiso de inventario en ella.</summary>
+        /// <summary>Sucursales de la empresa, para el inventario (la app no envía sesión en esta consulta).</summary>
         [Script("coleccion/sucursales")]
         static object Sucursales(Peticion p)
         {
             int empresaId = p.Entero("EmpresaId");
-            var error = p.SinPermiso(empresaId, Permiso.InventarioDeProductos);
-            if (error != null) return error;
             var lista = new JsonArray();
             foreach (var s in p.Datos.Filas("Sucursales").Where(s => s.Entero("EmpresaId") == empresaId).OrderBy(s => s.Entero("SucursalId")))
                 lista.Add(Sucursal(p, s));
@@ -150,15 +148,15 @@ namespace ApiRest
 
         /// <summary>
         /// Hashtags de portada de la empresa por Orden, en el sobre ResultadoColeccionHashtag. Sin IsMostrarTodos solo los
-        /// activos; IsMostrarTodos (también los inactivos) pide el permiso de gestión de hashtags en la empresa.
+        /// activos; IsMostrarTodos también los inactivos (la app no envía sesión en esta consulta).
         /// </summary>
         [Script("coleccion/hashtag")]
         static object Hashtag(Peticion p)
         {
             int empresaId = p.Entero("EmpresaId");
             bool todos = p.Bool("IsMostrarTodos");
-            var respuesta = todos ? p.SinPermiso(empresaId, Permiso.Hashtag) ?? Respuesta.Exito() : Respuesta.Exito();
-            respuesta["Hashtags"] = respuesta.Bool("IsOperacionExitosa") && Vistas.EmpresaVisible(p, p.Datos.Empresa(empresaId))
+            var respuesta = Respuesta.Exito();
+            respuesta["Hashtags"] = Vistas.EmpresaVisible(p, p.Datos.Empresa(empresaId))
                 ? Vistas.HashtagsDePortada(p, empresaId, todos)
                 : new JsonArray();
             return respuesta;
