@@ -62,7 +62,11 @@ namespace Fenroza.ViewModels
             }
         }
         public string EnvioObservacion { get => pedidoEnviado.EnvioObservacion; }
-        public bool IsPorAprobar { get => pedidoEnviado.IsPorAprobar; }
+        public bool IsPorAprobar { get => pedidoEnviado.IsPorAprobar; set {
+                pedidoEnviado.IsPorAprobar = value;
+                RaisePropertyChanged(nameof(IsPorAprobar));
+            }
+        }
         public bool IsPorConfirmarPago { get => pedidoEnviado.IsPorConfirmarPago; }
         /// <summary>
         /// Setting this false after the server accepts hides the received action.

@@ -1,6 +1,7 @@
 using System;
 using Xamarin.Forms;
 using Fenroza.Lib.Model;
+using Fenroza.Lib.WebServices;
 using Fenroza.ViewModels.Lib;
 using Fenroza.Views;
 using System.Windows.Input;
@@ -67,6 +68,50 @@ namespace Fenroza.ViewModels
             await Application.Current.MainPage.Navigation.PushAsync(new PedidoRecibidoDetallesPage(this));
         }
 
+        public ICommand CommandAprobarPedido
+        {
+            get
+            {
+                return new DelegateCommand(async () =>
+                {
+                    await AprobarPedidoAsync();
+                });
+            }
+        }
+        private async Task AprobarPedidoAsync()
+        {
+            if (await Application.Current.MainPage.DisplayAlert("Aprobar pedido", "Presione aceptar para aprobar el pedido #" + pedidoEnviado.NumeroDeCompra + " o de lo contrario presione cancelar", "Aceptar", "Cancelar"))
+            {
+                if (await new VendedorDarPedidoPorAprobadoWebService(pedidoEnviado.ClienteCompraId).EnviarAprobacion())
+                {
+                    IsPorAprobar = false;
+                    IsPorSerDespachado = true;
+                    IsDarPedidoPorEntregado = true;
+                }
+            }
+        }
+
+        public ICommand CommandRechazarPedido
+        {
+            get
+            {
+                return new DelegateCommand(async () =>
+                {
+                    await RechazarPedidoAsync();
+                });
+            }
+        }
+        private async Task RechazarPedidoAsync()
+        {
+            if (await Application.Current.MainPage.DisplayAlert("Rechazar pedido", "Presione aceptar para rechazar el pedido #" + pedidoEnviado.NumeroDeCompra + " o de lo contrario presione cancelar", "Aceptar", "Cancelar"))
+            {
+                if (await new VendedorDarPedidoPorRechazadoWebService(pedidoEnviado.ClienteCompraId).EnviarAprobacion())
+                {
+                    IsPorAprobar = false;
+                }
+            }
+        }
+
         public ICommand CommandDarPedidoPorDespachado
         {
             get
@@ -79,8 +124,37 @@ namespace Fenroza.ViewModels
         }
         private async Task DarPedidoPorDespachadoAsync()
         {
-            // Only shows the prompt; the user's answer is ignored and no state changes.
-            await Application.Current.MainPage.DisplayAlert("Dar pedido por despachado", "Presione aceptar para dar el pedido #"+ pedidoEnviado.NumeroDeCompra + " por despachado o de lo contrario presione cancelar", "Aceptar", "Cancelar");
+            if (await Application.Current.MainPage.DisplayAlert("Dar pedido por despachado", "Presione aceptar para dar el pedido #"+ pedidoEnviado.NumeroDeCompra + " por despachado o de lo contrario presione cancelar", "Aceptar", "Cancelar"))
+            {
+                if (await new VendedorDarPedidoPorDespachadoWebService(pedidoEnviado.ClienteCompraId).EnviarAprobacion())
+                {
+                    IsPorSerDespachado = false;
+                    IsDarPedidoPorRecibido = true;
+                }
+            }
+        }
+
+        public ICommand CommandDarPorEntregado
+        {
+            get
+            {
+                return new DelegateCommand(async () =>
+                {
+                    await DarPorEntregadoAsync();
+                });
+            }
+        }
+        private async Task DarPorEntregadoAsync()
+        {
+            if (await Application.Current.MainPage.DisplayAlert("Dar por entregado al cliente", "Presione aceptar para dar el pedido #" + pedidoEnviado.NumeroDeCompra + " por entregado al cliente o de lo contrario presione cancelar", "Aceptar", "Cancelar"))
+            {
+                if (await new VendedorDarPedidoPorRecibidoWebService(pedidoEnviado.ClienteCompraId).EnviarAprobacion())
+                {
+                    IsPorSerDespachado = false;
+                    IsDarPedidoPorRecibido = false;
+                    IsDarPedidoPorEntregado = false;
+                }
+            }
         }
 
         public ICommand CommandLlamarCliente
