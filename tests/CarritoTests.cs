@@ -286,6 +286,7 @@ namespace Fenroza.Tests
         /// <summary>Inicio → tarjeta del producto destacado → página del producto en sus sucursales.</summary>
         static async Task AbrirProductoDestacado(Arranque a, string codigo)
         {
+            await Pestana(a, "Inicio");
             var destacados = a.PaginaActual.FindByName<ProductosDestacadosView>("listaDeProductosDestacados").FindByName<CollectionView>("productosDestacados");
             var producto = destacados.ItemsSource.Cast<ProductoBuscadoViewModel>().Single(x => x.Codigo == codigo);
             await Tocar(a, destacados, producto);
@@ -307,9 +308,7 @@ namespace Fenroza.Tests
         /// <summary>La pestaña Carrito; devuelve la pantalla.</summary>
         static async Task<string> AbrirCarrito(Arranque a)
         {
-            var shell = (AppShell)a.App.MainPage;
-            shell.CurrentItem.CurrentItem = shell.CurrentItem.Items.Single(t => t.Title == "Carrito");
-            await a.Esperar();
+            await Pestana(a, "Carrito");
             Assert.IsType<CarritoDeCompraPage>(a.PaginaActual);
             return a.Pantalla();
         }
@@ -321,6 +320,13 @@ namespace Fenroza.Tests
             foreach (var (sucursal, cantidad) in lineas) await Agregar(a, sucursal, cantidad);
             await AbrirCarrito(a);
             await EnviarElPedidoAceptandoLosDatos(a);
+        }
+
+        static async Task Pestana(Arranque a, string titulo)
+        {
+            var shell = (AppShell)a.App.MainPage;
+            shell.CurrentItem.CurrentItem = shell.CurrentItem.Items.Single(t => t.Title == titulo);
+            await a.Esperar();
         }
 
         /// <summary>"Enviar pedido" → Si → datos del comprador tal como vienen → Aceptar → avisos → WhatsApp enviado: Si.</summary>
@@ -356,9 +362,7 @@ namespace Fenroza.Tests
         /// <summary>Pestaña Usuario → la opción del menú con ese nombre.</summary>
         static async Task OpcionDelUsuario(Arranque a, string nombre)
         {
-            var shell = (AppShell)a.App.MainPage;
-            shell.CurrentItem.CurrentItem = shell.CurrentItem.Items[2];
-            await a.Esperar();
+            await Pestana(a, "Usuario");
             await Opcion(a, nombre);
         }
 

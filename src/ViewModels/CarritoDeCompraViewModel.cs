@@ -60,9 +60,7 @@ namespace Fenroza.ViewModels
             try
             {
                 string carritoDeCompraRaw = await SecureStorage.GetAsync("CarritoDeCompra");
-                // The saved cart is loaded only once WebService.Empresa is set; otherwise it
-                // starts empty and the next save overwrites storage.
-                if (!string.IsNullOrEmpty(carritoDeCompraRaw) && WebService.Empresa != null)
+                if (!string.IsNullOrEmpty(carritoDeCompraRaw))
 				{
                     Fenroza.Lib.Model.CarritoDeCompra carritoDeCompra = JsonConvert.DeserializeObject<Fenroza.Lib.Model.CarritoDeCompra>(carritoDeCompraRaw);
 
