@@ -156,6 +156,29 @@ namespace Fenroza.Tests
             Assert.Single(CarritoDeCompraViewModel.Current.Empresas);
         }
 
+        [Fact]
+        public void J14_UnInvitadoNoEnviaPedidos() => Prueba.Ejecutar(1, null, null, InvitadoEnvia);
+
+        /// <summary>La regla de ApiRest para un invitado: su pedido se rechaza con un mensaje y no se guarda.</summary>
+        static async Task InvitadoEnvia(Arranque a)
+        {
+            await AbrirProductoDestacado(a, "P001");
+            await Agregar(a, Centro, "2");
+            await AbrirCarrito(a);
+            a.Respuestas.Enqueue("Si");
+            EmpresaDelCarrito(a).Boton("Enviar pedido").SendClicked();
+            await a.Esperar();
+            var datos = Assert.IsType<DatosDelCompradorPage>(a.PaginaActual);
+            foreach (var selector in datos.Descendientes().OfType<Picker>()) selector.SelectedIndex = 0;
+            foreach (var campo in datos.Descendientes().OfType<Entry>()) campo.Text = "Invitado 1";
+            datos.Boton("Aceptar").SendClicked();
+            await a.Esperar();
+            Assert.Equal("Disculpa: Para enviar su pedido debe ingresar con su cuenta. Ingrese o regístrese desde el menú Usuario.", a.Alertas.Last());
+            Assert.Empty(Xamarin.Forms.OpenWhatsApp.Chat.Abiertos);
+            Assert.Empty(Prueba.Datos.Filas("ClienteCompras"));
+            Assert.Single(CarritoDeCompraViewModel.Current.Empresas);
+        }
+
         // ------------------------------------------------------------------ J15
 
         [Fact]
