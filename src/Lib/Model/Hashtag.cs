@@ -19,6 +19,14 @@ namespace Fenroza.Lib.Model
         public int Orden { get; set; }
         public int OrdenNuevo { get; set; }
 
+        public string NombreConHashtag
+        {
+            get
+            {
+                return "#"+Nombre;
+            }
+        }
+
         /// <summary>
         /// ImageSource is set twice to the same empty string, which has no extra effect.
         /// </summary>
