@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Threading.Tasks;
+using ApiRest;
 using Fenroza.Host;
 using Fenroza.ViewModels;
 using Fenroza.Views;
@@ -73,6 +74,53 @@ namespace Fenroza.Tests
         {
             var consola = await AbrirConsola(a);
             Assert.Equal(new[] { "Líneas y sub-líneas", "Fichas de productos y servicios" }, Opciones(consola));
+        }
+
+        // ---------------------------------------------------------------- J34
+
+        [Fact]
+        public void J34_LineasYSubLineas() => Prueba.Ejecutar(1, Admin, Clave, LineasYSubLineas);
+
+        static async Task LineasYSubLineas(Arranque a)
+        {
+            await TocarOpcion(a, await AbrirConsola(a), "Líneas y sub-líneas");
+            var lineas = Assert.IsType<GestionLineasPage>(a.PaginaActual);
+            lineas.Boton("Agregar nueva linea").SendClicked();
+            await a.Esperar();
+            await Llenar(a, "Agregar nueva línea", "04", "Bebés");
+            Assert.Same(lineas, a.PaginaActual);
+            var linea = Prueba.Datos.Filas("Lineas").Single(l => l.Texto("Nombre") == "Bebés");
+            Assert.Equal((1, "04", true), (linea.Entero("EmpresaId"), linea.Texto("Codigo"), linea.Bool("IsActiva")));
+            var vista = lineas.Buscar<GestionLineaView>(v => v.Buscar<Label>().Text == "04 - Bebés");
+
+            vista.Boton("Sub-líneas").SendClicked();
+            await a.Esperar();
+            var subLineas = Assert.IsType<GestionSubLineasPage>(a.PaginaActual);
+            subLineas.Boton("Agregar nueva sub-línea").SendClicked();
+            await a.Esperar();
+            await Llenar(a, "Agregar nueva sub-línea", "0401", "Pañales");
+            Assert.Same(subLineas, a.PaginaActual);
+            Assert.Contains(subLineas.Descendientes().OfType<Label>(), l => l.Text == "0401 - Pañales");
+            var subLinea = Prueba.Datos.Filas("SubLineas").Single(s => s.Texto("Nombre") == "Pañales");
+            Assert.Equal((linea.Entero("Id"), "0401"), (subLinea.Entero("LineaId"), subLinea.Texto("Codigo")));
+            await a.Atras();
+
+            Tocable(vista).Tocar();
+            await a.Esperar();
+            Assert.Equal("Editar línea", a.PaginaActual.Title);
+            await Llenar(a, "Guardar cambios", "04", "Bebés y mamás");
+            Assert.Equal("Bebés y mamás", linea.Texto("Nombre"));
+            Assert.Contains(lineas.Descendientes().OfType<Label>(), l => l.Text == "04 - Bebés y mamás");
+        }
+
+        /// <summary>Escribe código y nombre en el formulario a la vista y pulsa su botón de guardar.</summary>
+        static async Task Llenar(Arranque a, string boton, string codigo, string nombre)
+        {
+            var entradas = a.PaginaActual.Descendientes().OfType<Entry>().ToList();
+            entradas[0].Text = codigo;
+            entradas[1].Text = nombre;
+            a.PaginaActual.Boton(boton).SendClicked();
+            await a.Esperar();
         }
     }
 }
