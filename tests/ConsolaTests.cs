@@ -122,5 +122,55 @@ namespace Fenroza.Tests
             a.PaginaActual.Boton(boton).SendClicked();
             await a.Esperar();
         }
+
+        // ---------------------------------------------------------------- J35
+
+        [Fact]
+        public void J35_FichaNuevaConDosFotos() => Prueba.Ejecutar(1, Admin, Clave, FichaNueva);
+
+        static async Task FichaNueva(Arranque a)
+        {
+            await TocarOpcion(a, await AbrirConsola(a), "Fichas de productos y servicios");
+            var fichas = Assert.IsType<FichasPage>(a.PaginaActual);
+            fichas.Boton("Agregar nueva ficha").SendClicked();
+            await a.Esperar();
+            var formulario = Assert.IsType<FichaFormPage>(a.PaginaActual);
+            var entradas = formulario.Descendientes().OfType<Entry>().ToList();
+            entradas[0].Text = "P100";
+            entradas[1].Text = "Pañales talla M x 30";
+            entradas[2].Text = "Pañales desechables";
+            entradas[3].Text = "Pañal";
+            Elegir(formulario, 0, "Medicamentos");
+            Elegir(formulario, 1, "Analgésicos");
+            Prueba.Foto();
+            formulario.Boton("Agregar").SendClicked();
+            await a.Esperar();
+            formulario.Boton("Agregar").SendClicked();
+            await a.Esperar();
+            formulario.Boton("Agregar nueva ficha").SendClicked();
+            await a.Esperar();
+
+            var ficha = Prueba.Datos.Filas("Fichas").Single(f => f.Texto("Codigo") == "P100");
+            Assert.Equal(("Pañales talla M x 30", 1, 1, 1, true), (ficha.Texto("Nombre"), ficha.Entero("EmpresaId"), ficha.Entero("LineaId"), ficha.Entero("SubLineaId"), ficha.Bool("IsActivo")));
+            Assert.Equal(2, ficha.Textos("Fotos").Count);
+            Assert.All(ficha.Textos("Fotos"), f => Assert.True(Prueba.Datos.Archivos.ContainsKey(f)));
+
+            Assert.Same(fichas, a.PaginaActual);
+            fichas.Descendientes().OfType<Entry>().Single().Text = "pañales";
+            fichas.Boton("Buscar").SendClicked();
+            await a.Esperar();
+            var vista = Assert.Single(fichas.Descendientes().OfType<FichaView>());
+            Assert.Equal("P100 - Pañales talla M x 30", vista.Buscar<Label>().Text);
+            Tocable(vista).Tocar();
+            await a.Esperar();
+            Assert.Equal(2, ((FichaFormViewModel)a.PaginaActual.BindingContext).FotosDeLaFicha.Count(f => f.NameFotoActual != ""));
+        }
+
+        /// <summary>Elige en el selector n.º n de la página la opción de ese texto.</summary>
+        static void Elegir(Page pagina, int n, string texto)
+        {
+            var selector = pagina.Descendientes().OfType<Picker>().ElementAt(n);
+            selector.SelectedItem = selector.ItemsSource.Cast<object>().First(o => o.ToString() == texto);
+        }
     }
 }
