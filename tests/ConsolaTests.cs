@@ -172,5 +172,62 @@ namespace Fenroza.Tests
             var selector = pagina.Descendientes().OfType<Picker>().ElementAt(n);
             selector.SelectedItem = selector.ItemsSource.Cast<object>().First(o => o.ToString() == texto);
         }
+
+        // ---------------------------------------------------------------- J36
+
+        [Fact]
+        public void J36_ExistenciaYPrecioEnUnaSucursal()
+        {
+            using var prueba = new Prueba();
+            prueba.Recordar(1, Admin, Clave);
+            prueba.Arrancar(InventarioNuevo);
+            prueba.Arrancar(ProductoEnLaSucursal);
+        }
+
+        static async Task InventarioNuevo(Arranque a)
+        {
+            await TocarOpcion(a, await AbrirConsola(a), "Inventario de productos y servicios");
+            var inventario = Assert.IsType<InventarioDeProductosPage>(a.PaginaActual);
+            inventario.Boton("Agregar nuevo producto").SendClicked();
+            await a.Esperar();
+            var formulario = Assert.IsType<InventarioProductoFormPage>(a.PaginaActual);
+            formulario.Boton("Seleccionar ficha").SendClicked();
+            await a.Esperar();
+            var fichas = Assert.IsType<FichasPage>(a.PaginaActual);
+            fichas.Descendientes().OfType<Entry>().Single().Text = "protector";
+            fichas.Boton("Buscar").SendClicked();
+            await a.Esperar();
+            Tocable(fichas.Buscar<FichaView>()).Tocar();
+            await a.Esperar();
+            Assert.Same(formulario, a.PaginaActual);
+            Assert.Contains(formulario.Descendientes(true).OfType<Label>(), l => l.Text == "P009 - Protector solar FPS 50 120 ml");
+
+            Elegir(formulario, 0, "Farmacia Demo Maracaibo");
+            var entradas = formulario.Descendientes().OfType<Entry>().ToList();
+            entradas[1].Text = "6";
+            entradas[2].Text = "9";
+            entradas[3].Text = "15";
+            formulario.Boton("Agregar nuevo producto").SendClicked();
+            await a.Esperar();
+            var fila = Prueba.Datos.Filas("InventarioProductos").Single(f => f.Entero("ProductoId") == 9 && f.Entero("SucursalId") == 3);
+            Assert.Equal((6m, 9m, 15m, true), (fila.Decimal("Stock"), fila.Decimal("Costo"), fila.Decimal("Precio"), fila.Bool("IsActivo")));
+
+            Assert.Same(inventario, a.PaginaActual);
+            Elegir(inventario, 0, "Farmacia Demo Maracaibo");
+            inventario.Boton("Buscar").SendClicked();
+            await a.Esperar();
+            Assert.Contains(inventario.Descendientes().OfType<InventarioProductoView>(), v => v.Buscar<Label>().Text == "P009 - Protector solar FPS 50 120 ml");
+        }
+
+        static async Task ProductoEnLaSucursal(Arranque a)
+        {
+            var lista = a.PaginaActual.Buscar<ProductosDestacadosView>().Buscar<CollectionView>();
+            var producto = lista.ItemsSource.Cast<ProductoBuscadoViewModel>().Single(p => p.Codigo == "P009");
+            Tocable(lista.Elemento(producto)).Tocar();
+            await a.Esperar();
+            var sucursal = Assert.IsType<ProductoEnSucursalesContent>(a.PaginaActual).Descendientes().OfType<ProductoEnSucursalView>()
+                .Single(v => v.Descendientes().OfType<Label>().Any(l => l.Text == "Farmacia Demo Maracaibo"));
+            Assert.Contains(sucursal.Descendientes().OfType<Label>(), l => l.Text != null && l.Text.Contains("$ 15"));
+        }
     }
 }

@@ -110,13 +110,11 @@ namespace ApiRest
             return s;
         }
 
-        /// <summary>Sucursales de la empresa, para el inventario: solo con el permiso de inventario en ella.</summary>
+        /// <summary>Sucursales de la empresa, para el inventario (la app no manda aquí su ClienteTokenSecurity: no se puede pedir permiso).</summary>
         [Script("coleccion/sucursales")]
         static object Sucursales(Peticion p)
         {
             int empresaId = p.Entero("EmpresaId");
-            var error = p.SinPermiso(empresaId, Permiso.InventarioDeProductos);
-            if (error != null) return error;
             var lista = new JsonArray();
             foreach (var s in p.Datos.Filas("Sucursales").Where(s => s.Entero("EmpresaId") == empresaId).OrderBy(s => s.Entero("SucursalId")))
                 lista.Add(Sucursal(p, s));
