@@ -229,5 +229,43 @@ namespace Fenroza.Tests
                 .Single(v => v.Descendientes().OfType<Label>().Any(l => l.Text == "Farmacia Demo Maracaibo"));
             Assert.Contains(sucursal.Descendientes().OfType<Label>(), l => l.Text != null && l.Text.Contains("$ 15"));
         }
+
+        // ---------------------------------------------------------------- J37
+
+        [Fact]
+        public void J37_FotoDelProducto() => Prueba.Ejecutar(1, Admin, Clave, FotoDelProducto);
+
+        static async Task FotoDelProducto(Arranque a)
+        {
+            var iconos = Tarjeta(a, "P009");
+            var icono = iconos.FindByName<Label>("labelFotoDelProducto");
+            Assert.True(icono.IsVisible);
+            icono.Tocar();
+            await a.Esperar();
+            var pagina = Assert.IsType<GestionFotoDelProductoContent>(a.PaginaActual);
+            string foto = Prueba.Foto();
+            pagina.Boton("Cargar Foto").SendClicked();
+            await a.Esperar();
+            pagina.Boton("Guardar").SendClicked();
+            await a.Esperar();
+            var ficha = Prueba.Datos.Filas("Fichas").Single(f => f.Texto("Codigo") == "P009");
+            string ruta = ficha.Textos("Fotos")[0];
+            Assert.Equal(System.IO.File.ReadAllBytes(foto), Prueba.Datos.Archivos[ruta].Bytes);
+
+            a.Respuestas.Enqueue("Si");
+            pagina.ToolbarItems.Single().Command.Execute(null);
+            await a.Esperar();
+            Assert.Contains(a.Alertas, t => t.StartsWith("Confirmar eliminar foto"));
+            Assert.DoesNotContain(ruta, ficha.Textos("Fotos"));
+            Assert.Equal("", ((GestionFotoDelProductoViewModel)pagina.BindingContext).SourceFoto);
+        }
+
+        /// <summary>Los iconos de la tarjeta del producto destacado de ese código en la portada.</summary>
+        static ProductoBuscadoIconosView Tarjeta(Arranque a, string codigo)
+        {
+            var lista = a.PaginaActual.Buscar<ProductosDestacadosView>().Buscar<CollectionView>();
+            var producto = lista.ItemsSource.Cast<ProductoBuscadoViewModel>().Single(p => p.Codigo == codigo);
+            return lista.Elemento(producto).Buscar<ProductoBuscadoIconosView>();
+        }
     }
 }
