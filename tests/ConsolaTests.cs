@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Threading.Tasks;
 using ApiRest;
@@ -267,5 +268,46 @@ namespace Fenroza.Tests
             var producto = lista.ItemsSource.Cast<ProductoBuscadoViewModel>().Single(p => p.Codigo == codigo);
             return lista.Elemento(producto).Buscar<ProductoBuscadoIconosView>();
         }
+
+        // ---------------------------------------------------------------- J38
+
+        [Fact]
+        public void J38_HashtagsDelProducto()
+        {
+            using var prueba = new Prueba();
+            prueba.Recordar(1, Admin, Clave);
+            prueba.Arrancar(HashtagsDelProducto);
+            prueba.Arrancar(HashtagsEnLaTienda);
+        }
+
+        static async Task HashtagsDelProducto(Arranque a)
+        {
+            Environment.SetEnvironmentVariable("FENROZA_OFERTAS", CantidadConOfertas().ToString());
+            Tarjeta(a, "P009").FindByName<Label>("labelGetionarHashtag").Tocar();
+            await a.Esperar();
+            var pagina = Assert.IsType<HashtagDelProductoPage>(a.PaginaActual);
+            var selector = pagina.FindByName<Picker>("hashtagDePortada");
+            Assert.Contains("#ofertas", selector.Items);
+            selector.SelectedIndex = selector.Items.IndexOf("#ofertas");
+            pagina.FindByName<Editor>("hashtag").Text = "#oferta #nuevo";
+            pagina.Boton("Guardar hashtag").SendClicked();
+            await a.Esperar();
+
+            var ficha = Prueba.Datos.Filas("Fichas").Single(f => f.Texto("Codigo") == "P009");
+            Assert.Equal(2, ficha.Entero("HashtagDePortadaId"));
+            Assert.Equal(new[] { "oferta", "nuevo" }, ficha.Textos("NombresDeHashtag"));
+        }
+
+        static Task HashtagsEnLaTienda(Arranque a)
+        {
+            var producto = (ProductoBuscadoViewModel)Tarjeta(a, "P009").BindingContext;
+            Assert.Equal(2, producto.HashtagDePortadaId);
+            Assert.Equal(new[] { "oferta", "nuevo" }, producto.NombresDeHashtag);
+            Assert.Equal(int.Parse(Environment.GetEnvironmentVariable("FENROZA_OFERTAS")) + 1, CantidadConOfertas());
+            return Task.CompletedTask;
+        }
+
+        /// <summary>CantProductos del hashtag de portada "ofertas" en la portada.</summary>
+        static int CantidadConOfertas() => TiendaOnlineViewModel.Current.GetHashtags().Single(h => h.Nombre == "ofertas").CantProductos;
     }
 }
