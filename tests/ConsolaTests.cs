@@ -265,8 +265,7 @@ namespace Fenroza.Tests
         static ProductoBuscadoIconosView Tarjeta(Arranque a, string codigo)
         {
             var lista = a.PaginaActual.Buscar<ProductosDestacadosView>().Buscar<CollectionView>();
-            var producto = lista.ItemsSource.Cast<ProductoBuscadoViewModel>().Single(p => p.Codigo == codigo);
-            return lista.Elemento(producto).Buscar<ProductoBuscadoIconosView>();
+            return lista.Elemento(Destacados(a).Single(p => p.Codigo == codigo)).Buscar<ProductoBuscadoIconosView>();
         }
 
         // ---------------------------------------------------------------- J38
@@ -309,5 +308,54 @@ namespace Fenroza.Tests
 
         /// <summary>CantProductos del hashtag de portada "ofertas" en la portada.</summary>
         static int CantidadConOfertas() => TiendaOnlineViewModel.Current.GetHashtags().Single(h => h.Nombre == "ofertas").CantProductos;
+
+        // ---------------------------------------------------------------- J39
+
+        [Fact]
+        public void J39_ProductoDestacado()
+        {
+            using var prueba = new Prueba();
+            prueba.Recordar(1, Admin, Clave);
+            prueba.Arrancar(CambiarDestacado);
+            prueba.Arrancar(DestacadoEnLaPortada);
+        }
+
+        static async Task CambiarDestacado(Arranque a)
+        {
+            var ficha = Prueba.Datos.Filas("Fichas").Single(f => f.Texto("Codigo") == "P009");
+            var interruptor = Tarjeta(a, "P009").FindByName<Switch>("agregarOrQuitarProductoDescatado");
+            Assert.True(interruptor.IsVisible && interruptor.IsToggled);
+
+            Deslizar(interruptor, false);
+            await a.Esperar();
+            Assert.StartsWith("¿Dejar de destacar?", a.Alertas.Last());
+            Assert.True(interruptor.IsToggled);
+            Assert.True(ficha.Bool("IsProductoDestacado"));
+
+            a.Respuestas.Enqueue("Si");
+            Deslizar(interruptor, false);
+            await a.Esperar();
+            Assert.False(ficha.Bool("IsProductoDestacado"));
+            Assert.False(interruptor.IsToggled);
+
+            a.Respuestas.Enqueue("Si");
+            Deslizar(interruptor, true);
+            await a.Esperar();
+            Assert.Contains(a.Alertas, t => t.StartsWith("¿Destacar el producto?"));
+            Assert.StartsWith("Exito: ", a.Alertas.Last());
+            Assert.True(ficha.Bool("IsProductoDestacado"));
+        }
+
+        static Task DestacadoEnLaPortada(Arranque a)
+        {
+            Assert.Contains(Destacados(a), p => p.Codigo == "P009" && p.IsProductoDestacado);
+            return Task.CompletedTask;
+        }
+
+        /// <summary>El dedo en el interruptor: el valor llega como lo pone el renderer, sin quitar el enlace del interruptor.</summary>
+        static void Deslizar(Switch interruptor, bool valor) => ((IElementController)interruptor).SetValueFromRenderer(Switch.IsToggledProperty, valor);
+
+        static System.Collections.Generic.IEnumerable<ProductoBuscadoViewModel> Destacados(Arranque a) =>
+            a.PaginaActual.Buscar<ProductosDestacadosView>().Buscar<CollectionView>().ItemsSource.Cast<ProductoBuscadoViewModel>();
     }
 }
