@@ -240,7 +240,7 @@ namespace Fenroza.Tests
         {
             var iconos = Tarjeta(a, "P009");
             var icono = iconos.FindByName<Label>("labelFotoDelProducto");
-            Assert.True(icono.IsVisible);
+            Assert.NotEqual("", icono.Text);
             icono.Tocar();
             await a.Esperar();
             var pagina = Assert.IsType<GestionFotoDelProductoContent>(a.PaginaActual);
@@ -357,5 +357,59 @@ namespace Fenroza.Tests
 
         static System.Collections.Generic.IEnumerable<ProductoBuscadoViewModel> Destacados(Arranque a) =>
             a.PaginaActual.Buscar<ProductosDestacadosView>().Buscar<CollectionView>().ItemsSource.Cast<ProductoBuscadoViewModel>();
+
+        // ---------------------------------------------------------------- reglas
+
+        [Fact]
+        public void LosFormulariosMuestranElRechazoYNoGuardan() => Prueba.Ejecutar(1, Admin, Clave, FormulariosRechazados);
+
+        static async Task FormulariosRechazados(Arranque a)
+        {
+            int lineas = Prueba.Datos.Filas("Lineas").Count, fichas = Prueba.Datos.Filas("Fichas").Count;
+            var consola = await AbrirConsola(a);
+            await TocarOpcion(a, consola, "Líneas y sub-líneas");
+            a.PaginaActual.Boton("Agregar nueva linea").SendClicked();
+            await a.Esperar();
+            await Llenar(a, "Agregar nueva línea", "05", "");
+            Assert.Equal("Disculpa: Indique el nombre de la línea.", a.Alertas.Last());
+            Assert.IsType<GestionLineaFormPage>(a.PaginaActual);
+            Assert.Equal(lineas, Prueba.Datos.Filas("Lineas").Count);
+
+            await a.Atras();
+            await a.Atras();
+            await TocarOpcion(a, consola, "Fichas de productos y servicios");
+            a.PaginaActual.Boton("Agregar nueva ficha").SendClicked();
+            await a.Esperar();
+            await Llenar(a, "Agregar nueva ficha", "P001", "Otra con el mismo código");
+            Assert.Equal("Disculpa: Ya existe otra ficha con el código P001.", a.Alertas.Last());
+            Assert.Equal(fichas, Prueba.Datos.Filas("Fichas").Count);
+        }
+
+        [Fact]
+        public void SinElPermisoLaConsolaNoGuarda()
+        {
+            using var prueba = new Prueba();
+            Prueba.Datos.AsignarPermisos(2, 1, new[] { 15, 13 });
+            prueba.Recordar(1, "cliente@fenroza.test", "cliente123");
+            prueba.Arrancar(SinPermiso);
+        }
+
+        static async Task SinPermiso(Arranque a)
+        {
+            var iconos = Tarjeta(a, "P009");
+            Assert.Equal("", iconos.FindByName<Label>("labelFotoDelProducto").Text);
+            Assert.Equal("", iconos.FindByName<Label>("labelGetionarHashtag").Text);
+            Assert.False(iconos.FindByName<Switch>("agregarOrQuitarProductoDescatado").IsVisible);
+
+            foreach (var script in new[] { "console/agregarProductoDestacado.php", "console/guardarHashtagDelProducto.php", "console/eliminarFotoDelProducto.php", "console/buscarInventarioDeProductos.php" })
+            {
+                string cuerpo = "{\"ClienteTokenSecurity\":\"" + UserSesion.userSesion.TokenSecurity + "\",\"EmpresaId\":\"1\",\"Codigo\":\"P009\",\"HashtagId\":\"0\"}";
+                using var cliente = new System.Net.Http.HttpClient();
+                var respuesta = await cliente.PostAsync(Fenroza.Lib.WebServices.Base.WebService.url_base + script, new System.Net.Http.StringContent(cuerpo));
+                Assert.Contains("No tiene permiso", await respuesta.Content.ReadAsStringAsync());
+            }
+            var ficha = Prueba.Datos.Filas("Fichas").Single(f => f.Texto("Codigo") == "P009");
+            Assert.Equal((true, 0, 2), (ficha.Bool("IsProductoDestacado"), ficha.Entero("HashtagDePortadaId"), ficha.Textos("Fotos").Count));
+        }
     }
 }
