@@ -374,7 +374,9 @@ namespace Fenroza.ViewModels
             RaisePropertyChanged("IsVisibleEditarCliente");
             RaisePropertyChanged("NombreDelCliente");
             RaisePropertyChanged("IsVisibleButtonsIngresarAndRegistrarse");
-            await ActualizarItemsMenuDelUsuario();
+            var menuDelUsuario = new MenuDelUsuarioViewModel(Application.Current.MainPage.Navigation);
+            await menuDelUsuario.LoadItemsDelMenu();
+            OpcionesMenuDelUsuario = new ObservableCollection<MenuDelUsuarioItemViewModel>(menuDelUsuario.ItemsMenu);
             if(!is_solo_user)
             {
                 RaisePropertyChanged("ProductosDestacados");

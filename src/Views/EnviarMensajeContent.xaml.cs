@@ -42,9 +42,7 @@ namespace Fenroza.Views
                 
                 var webService = new WebService("fenroza/enviarReclamoOrSugerencia.php");
                 webService.AddParametroJson("ClienteTokenSecurity", UserSesion.userSesion.TokenSecurity);
-                // The business id is fixed at "1", so every message from this page goes to that
-                // business.
-                webService.AddParametroJson("EmpresaId", "1");
+                webService.AddParametroJson("EmpresaId", WebService.EmpresaId.ToString());
                 webService.AddParametroJson("TipoId", getTipoDeMensajeId().ToString());
                 webService.AddParametroJson("Asunto", asunto.Text);
                 webService.AddParametroJson("Descripcion", descripcion.Text);

@@ -7,6 +7,7 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Fenroza.Lib.Interfaces;
+using Fenroza.Lib.WebServices;
 using Xamarin.Forms.OpenWhatsApp;
 using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
@@ -37,6 +38,10 @@ namespace Fenroza.Views
             {
                 IsOnAppearing = true;
                 await TiendaOnlineViewModel.Current.CargarDatosDeTiendaOnline(Navigation);
+                if (!UserSesion.userSesion.IsInvitado)
+                {
+                    await new NuevasRepuestasRecibidasWebService(this).Buscar();
+                }
             }
 
             // IsActivo is static, shared by every instance, and is set on each appearance, even
