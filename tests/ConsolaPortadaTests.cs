@@ -257,7 +257,23 @@ namespace Fenroza.Tests
         // ------------------------------------------------------------------ J43 reclamos y sugerencias
 
         [Fact]
-        public void J43_ReclamoDelClienteSeRespondeDesdeLaConsola() => Prueba.Ejecutar(1, Admin, AdminClave, ResponderReclamo);
+        public void J43_ReclamoDelClienteSeRespondeDesdeLaConsola()
+        {
+            using (var prueba = new Prueba())
+            {
+                prueba.Recordar(1, Admin, AdminClave);
+                prueba.Arrancar(ResponderReclamo);
+                prueba.Recordar(1, "cliente@fenroza.test", "cliente123");
+                prueba.Arrancar(RespuestaLlegaAlCliente);
+            }
+        }
+
+        static Task RespuestaLlegaAlCliente(Arranque a)
+        {
+            Assert.IsType<RespuestaRecibidaDelMensajeEnviadoView>(a.PaginaActual);
+            Assert.Contains("Gracias por su sugerencia, la estamos evaluando.", a.Pantalla());
+            return Task.CompletedTask;
+        }
 
         static async Task ResponderReclamo(Arranque a)
         {
