@@ -1,13 +1,12 @@
-using System;
 using System.Linq;
 using System.Threading.Tasks;
 using ApiRest;
 using Fenroza.Host;
-using Fenroza.Lib.Model;
 using Fenroza.ViewModels;
 using Fenroza.Views;
 using Xamarin.Forms;
 using Xunit;
+using static Fenroza.Tests.Pantallas;
 
 namespace Fenroza.Tests
 {
@@ -198,7 +197,7 @@ namespace Fenroza.Tests
             Assert.DoesNotContain("No se econtraron pedidos", a.Pantalla());
             var lista = pagina.Buscar<CollectionView>();
             var pedido = Assert.Single(lista.ItemsSource.Cast<PedidoEnviadoViewModel>());
-            await Tocar(a, lista, pedido);
+            await TocarElemento(a, lista, pedido);
             await a.Esperar();
             Assert.IsType<PedidoEnviadoDetallesPage>(a.PaginaActual);
             string pantalla = a.Pantalla();
@@ -312,7 +311,7 @@ namespace Fenroza.Tests
             await Pestana(a, "Inicio");
             var destacados = a.PaginaActual.FindByName<ProductosDestacadosView>("listaDeProductosDestacados").FindByName<CollectionView>("productosDestacados");
             var producto = destacados.ItemsSource.Cast<ProductoBuscadoViewModel>().Single(x => x.Codigo == codigo);
-            await Tocar(a, destacados, producto);
+            await TocarElemento(a, destacados, producto);
         }
 
         /// <summary>En la página del producto: la sucursal → "Agregar al Carrito" → cantidad → Aceptar.</summary>
@@ -345,13 +344,6 @@ namespace Fenroza.Tests
             await EnviarElPedidoAceptandoLosDatos(a);
         }
 
-        static async Task Pestana(Arranque a, string titulo)
-        {
-            var shell = (AppShell)a.App.MainPage;
-            shell.CurrentItem.CurrentItem = shell.CurrentItem.Items.Single(t => t.Title == titulo);
-            await a.Esperar();
-        }
-
         /// <summary>"Enviar pedido" → Si → datos del comprador tal como vienen → Aceptar → avisos → WhatsApp enviado: Si.</summary>
         static async Task EnviarElPedidoAceptandoLosDatos(Arranque a)
         {
@@ -382,42 +374,17 @@ namespace Fenroza.Tests
             await a.Esperar();
         }
 
-        /// <summary>Pestaña Usuario → la opción del menú con ese nombre.</summary>
-        static async Task OpcionDelUsuario(Arranque a, string nombre)
-        {
-            await Pestana(a, "Usuario");
-            await Opcion(a, nombre);
-        }
-
-        static async Task Opcion(Arranque a, string nombre)
-        {
-            var lista = a.PaginaActual.Buscar<CollectionView>();
-            var opcion = lista.ItemsSource.Cast<MenuDelUsuarioItemViewModel>().Single(o => o.Nombre == nombre);
-            await Tocar(a, lista, opcion);
-        }
-
         /// <summary>Usuario → Gestiones administrativas → Pedidos recibidos → el pedido con ese número.</summary>
         static async Task<PedidoRecibidoViewModel> AbrirPedidoRecibido(Arranque a, string numero)
         {
             if (!(a.PaginaActual is PedidosRecibidosPage))
-            {
-                await OpcionDelUsuario(a, "Gestiones administrativas");
-                await Opcion(a, "Pedidos recibidos");
-            }
+                await AbrirConsola(a, "Pedidos recibidos");
             var lista = Assert.IsType<PedidosRecibidosPage>(a.PaginaActual).Buscar<CollectionView>();
             var pedido = lista.ItemsSource.Cast<PedidoRecibidoViewModel>().Single(x => x.NumeroDeCompra == numero);
-            await Tocar(a, lista, pedido);
+            await TocarElemento(a, lista, pedido);
             await a.Esperar();
             Assert.IsType<PedidoRecibidoDetallesPage>(a.PaginaActual);
             return pedido;
-        }
-
-        /// <summary>Construye el elemento de la lista y toca su primera vista con un gesto.</summary>
-        static async Task Tocar(Arranque a, CollectionView lista, object dato)
-        {
-            var vista = lista.Elemento(dato);
-            new[] { vista }.Concat(vista.Descendientes().OfType<View>()).First(v => v.GestureRecognizers.Count > 0).Tocar();
-            await a.Esperar();
         }
 
         static System.Text.Json.Nodes.JsonObject Compra(int id) => Prueba.Datos.Buscar("ClienteCompras", "ClienteCompraId", id);

@@ -9,6 +9,7 @@ using Fenroza.ViewModels;
 using Fenroza.Views;
 using Xamarin.Forms;
 using Xunit;
+using static Fenroza.Tests.Pantallas;
 
 namespace Fenroza.Tests
 {
@@ -19,38 +20,6 @@ namespace Fenroza.Tests
         const string Cliente = "cliente@fenroza.test", ClienteClave = "cliente123";
 
         // ------------------------------------------------------------------ ayudas
-
-        /// <summary>Pestaña Usuario → "Gestiones administrativas" → la opción dada (si se da).</summary>
-        static async Task<Page> AbrirConsola(Arranque a, string opcion = null)
-        {
-            var shell = (AppShell)a.App.MainPage;
-            shell.CurrentItem.CurrentItem = shell.CurrentItem.Items.First(t => t.Title == "Usuario");
-            await a.Esperar();
-            await TocarOpcion(a, a.PaginaActual, "Gestiones administrativas");
-            Assert.IsType<GestionesAdministrativasPage>(a.PaginaActual);
-            if (opcion != null)
-                await TocarOpcion(a, a.PaginaActual, opcion);
-            return a.PaginaActual;
-        }
-
-        static IEnumerable<MenuDelUsuarioItemViewModel> Opciones(Page pagina) =>
-            pagina.Descendientes().OfType<ItemsView>().SelectMany(l => l.ItemsSource?.OfType<MenuDelUsuarioItemViewModel>() ?? Enumerable.Empty<MenuDelUsuarioItemViewModel>());
-
-        static async Task TocarOpcion(Arranque a, Page pagina, string titulo)
-        {
-            View fila = null;
-            foreach (var lista in pagina.Descendientes().OfType<ItemsView>())
-                foreach (var opcion in (lista.ItemsSource?.OfType<MenuDelUsuarioItemViewModel>() ?? Enumerable.Empty<MenuDelUsuarioItemViewModel>()).Where(o => o.Nombre == titulo))
-                    fila = lista.Elemento(opcion);
-            Element elemento = fila ?? (Element)pagina.Descendientes().OfType<Label>().First(l => l.Text == titulo);
-            var toque = new[] { elemento }.Concat(elemento.Descendientes()).OfType<View>().FirstOrDefault(v => v.GestureRecognizers.Count > 0);
-            for (var e = elemento; toque == null; e = e.Parent)
-                if (e is View v && v.GestureRecognizers.Count > 0) toque = v;
-            toque.Tocar();
-            await a.Esperar();
-        }
-
-        static Label Etiqueta(Element e, string texto) => e.Buscar<Label>(l => l.Text == texto);
 
         /// <summary>Los hashtags de la portada, en su orden, como los muestran sus fichas.</summary>
         static List<string> HashtagsEnLaPortada(Arranque a)
@@ -117,13 +86,13 @@ namespace Fenroza.Tests
             await a.Esperar();
             Assert.Same(listado, a.PaginaActual);
 
-            ((View)Etiqueta(listado, "Cambiar orden").Parent).Tocar();
+            ((View)listado.Etiqueta("Cambiar orden").Parent).Tocar();
             await a.Esperar();
             ((ContentView)FilaDeHashtag(listado, "genericos")).Content.Tocar();
-            var subir = listado.Buscar<Label>(l => l.Text == "\uF062");
+            var subir = listado.Etiqueta("\uF062");
             subir.Tocar();
             subir.Tocar();
-            Etiqueta(listado, "Aplicar").Tocar();
+            listado.Etiqueta("Aplicar").Tocar();
             await a.Esperar();
             Assert.Contains("Exito: Se cambió el orden de los hashtags de portada", a.Alertas);
             Assert.Equal(new[] { "#medicamentos", "#ofertas", "#genericos", "#cuidadopersonal", "#vitaminas (Desactivado)" },
@@ -204,7 +173,7 @@ namespace Fenroza.Tests
             var listado = await AbrirConsola(a, "Fotos de portada");
             var fila = FilasDeFotos(listado).Single(f => f.FindByName<Label>("titulo").Text == "Día de la madre");
             a.Respuestas.Enqueue("Si");
-            Etiqueta(fila, "Eliminar foto").Tocar();
+            fila.Etiqueta("Eliminar foto").Tocar();
             await a.Esperar();
             Assert.False(fila.IsVisible);
         }
@@ -251,7 +220,7 @@ namespace Fenroza.Tests
         {
             Assert.Equal("Ana Pérez", UserSesion.userSesion.Nombre);
             var consola = await AbrirConsola(a);
-            Assert.Equal(new[] { "Reclamos y sugerencias", "Busquedas sin resultados" }, Opciones(consola).Select(o => o.Nombre));
+            Assert.Equal(new[] { "Reclamos y sugerencias", "Busquedas sin resultados" }, consola.Opciones().Select(o => o.Nombre));
         }
 
         // ------------------------------------------------------------------ J43 reclamos y sugerencias
@@ -287,8 +256,8 @@ namespace Fenroza.Tests
             Assert.True(actualizar.IsEnabled);
 
             var mensaje = pagina.FindByName<StackLayout>("resultado").Children.Cast<GestionReclamoAndSugerenciaView>().Single();
-            Etiqueta(mensaje, "Ana Pérez");
-            Etiqueta(mensaje, "Horario de la Sede Este");
+            mensaje.Etiqueta("Ana Pérez");
+            mensaje.Etiqueta("Horario de la Sede Este");
             var entrada = mensaje.Buscar<Entry>();
             ((IElementController)entrada).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, true);
             var enviar = mensaje.Boton("Enviar respuesta");
@@ -296,14 +265,14 @@ namespace Fenroza.Tests
 
             entrada.Text = new string('a', 501);
             Assert.False(enviar.IsEnabled);
-            Etiqueta(mensaje, "501/500");
+            mensaje.Etiqueta("501/500");
 
             entrada.Text = "Gracias por su sugerencia, la estamos evaluando.";
             a.Respuestas.Enqueue("Si");
             enviar.SendClicked();
             await a.Esperar();
             Assert.False(((VisualElement)entrada.Parent).IsVisible);
-            Etiqueta(mensaje, "Gracias por su sugerencia, la estamos evaluando.");
+            mensaje.Etiqueta("Gracias por su sugerencia, la estamos evaluando.");
 
             var fila = Prueba.Datos.Buscar("ReclamosOrSugerencias", "ReclamoOrSugerenciaId", 1);
             Assert.True(fila.Bool("IsRespondido"));

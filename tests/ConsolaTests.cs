@@ -7,6 +7,7 @@ using Fenroza.ViewModels;
 using Fenroza.Views;
 using Xamarin.Forms;
 using Xunit;
+using static Fenroza.Tests.Pantallas;
 
 namespace Fenroza.Tests
 {
@@ -14,37 +15,6 @@ namespace Fenroza.Tests
     public class ConsolaTests
     {
         const string Admin = "admin@fenroza.test", Clave = "admin123";
-
-        /// <summary>Pestaña Usuario → "Gestiones administrativas": la página de la consola.</summary>
-        static async Task<GestionesAdministrativasPage> AbrirConsola(Arranque a)
-        {
-            var shell = (AppShell)a.App.MainPage;
-            shell.CurrentItem.CurrentItem = shell.CurrentItem.Items[2];
-            await a.Esperar();
-            await TocarOpcion(a, a.PaginaActual, "Gestiones administrativas");
-            return Assert.IsType<GestionesAdministrativasPage>(a.PaginaActual);
-        }
-
-        /// <summary>Toca la opción de menú (MenuDelUsuarioItemViewModel) de ese nombre en la lista de la página.</summary>
-        static async Task TocarOpcion(Arranque a, Page pagina, string nombre)
-        {
-            foreach (var lista in pagina.Descendientes().OfType<ItemsView>().Where(l => l.ItemsSource != null))
-            {
-                var opcion = lista.ItemsSource.OfType<MenuDelUsuarioItemViewModel>().FirstOrDefault(o => o.Nombre == nombre);
-                if (opcion == null) continue;
-                Tocable(lista.Elemento(opcion)).Tocar();
-                await a.Esperar();
-                return;
-            }
-            Assert.Fail("No está la opción " + nombre + "\n" + a.Pantalla());
-        }
-
-        /// <summary>El primer elemento (él o uno de dentro) que tiene un gesto de toque.</summary>
-        static View Tocable(View vista) =>
-            new Element[] { vista }.Concat(vista.Descendientes()).OfType<View>().First(v => v.GestureRecognizers.OfType<TapGestureRecognizer>().Any());
-
-        static string[] Opciones(GestionesAdministrativasPage consola) =>
-            ((GestionesAdministrativasViewModel)consola.BindingContext).OpcionesAdministrativas.Select(o => o.Nombre).ToArray();
 
         // ---------------------------------------------------------------- J33
 
@@ -68,13 +38,13 @@ namespace Fenroza.Tests
                 "Inventario de productos y servicios", "Pedidos recibidos", "Pagos recibidos", "Inter-empresas",
                 "Fotos de portada", "Hashtags de portada", "Reclamos y sugerencias", "Facturar pedidos",
                 "Despacho de pedidos", "Busquedas sin resultados", "Asignación de permisos"
-            }, Opciones(consola));
+            }, consola.Opciones().Select(o => o.Nombre));
         }
 
         static async Task ConsolaConDosPermisos(Arranque a)
         {
             var consola = await AbrirConsola(a);
-            Assert.Equal(new[] { "Líneas y sub-líneas", "Fichas de productos y servicios" }, Opciones(consola));
+            Assert.Equal(new[] { "Líneas y sub-líneas", "Fichas de productos y servicios" }, consola.Opciones().Select(o => o.Nombre));
         }
 
         // ---------------------------------------------------------------- J34
@@ -84,7 +54,7 @@ namespace Fenroza.Tests
 
         static async Task LineasYSubLineas(Arranque a)
         {
-            await TocarOpcion(a, await AbrirConsola(a), "Líneas y sub-líneas");
+            await AbrirConsola(a, "Líneas y sub-líneas");
             var lineas = Assert.IsType<GestionLineasPage>(a.PaginaActual);
             lineas.Boton("Agregar nueva linea").SendClicked();
             await a.Esperar();
@@ -106,7 +76,7 @@ namespace Fenroza.Tests
             Assert.Equal((linea.Entero("Id"), "0401"), (subLinea.Entero("LineaId"), subLinea.Texto("Codigo")));
             await a.Atras();
 
-            Tocable(vista).Tocar();
+            vista.Tocable().Tocar();
             await a.Esperar();
             Assert.Equal("Editar línea", a.PaginaActual.Title);
             await Llenar(a, "Guardar cambios", "04", "Bebés y mamás");
@@ -131,7 +101,7 @@ namespace Fenroza.Tests
 
         static async Task FichaNueva(Arranque a)
         {
-            await TocarOpcion(a, await AbrirConsola(a), "Fichas de productos y servicios");
+            await AbrirConsola(a, "Fichas de productos y servicios");
             var fichas = Assert.IsType<FichasPage>(a.PaginaActual);
             fichas.Boton("Agregar nueva ficha").SendClicked();
             await a.Esperar();
@@ -162,7 +132,7 @@ namespace Fenroza.Tests
             await a.Esperar();
             var vista = Assert.Single(fichas.Descendientes().OfType<FichaView>());
             Assert.Equal("P100 - Pañales talla M x 30", vista.Buscar<Label>().Text);
-            Tocable(vista).Tocar();
+            vista.Tocable().Tocar();
             await a.Esperar();
             Assert.Equal(2, ((FichaFormViewModel)a.PaginaActual.BindingContext).FotosDeLaFicha.Count(f => f.NameFotoActual != ""));
         }
@@ -187,7 +157,7 @@ namespace Fenroza.Tests
 
         static async Task InventarioNuevo(Arranque a)
         {
-            await TocarOpcion(a, await AbrirConsola(a), "Inventario de productos y servicios");
+            await AbrirConsola(a, "Inventario de productos y servicios");
             var inventario = Assert.IsType<InventarioDeProductosPage>(a.PaginaActual);
             inventario.Boton("Agregar nuevo producto").SendClicked();
             await a.Esperar();
@@ -198,7 +168,7 @@ namespace Fenroza.Tests
             fichas.Descendientes().OfType<Entry>().Single().Text = "protector";
             fichas.Boton("Buscar").SendClicked();
             await a.Esperar();
-            Tocable(fichas.Buscar<FichaView>()).Tocar();
+            fichas.Buscar<FichaView>().Tocable().Tocar();
             await a.Esperar();
             Assert.Same(formulario, a.PaginaActual);
             Assert.Contains(formulario.Descendientes(true).OfType<Label>(), l => l.Text == "P009 - Protector solar FPS 50 120 ml");
@@ -224,8 +194,7 @@ namespace Fenroza.Tests
         {
             var lista = a.PaginaActual.Buscar<ProductosDestacadosView>().Buscar<CollectionView>();
             var producto = lista.ItemsSource.Cast<ProductoBuscadoViewModel>().Single(p => p.Codigo == "P009");
-            Tocable(lista.Elemento(producto)).Tocar();
-            await a.Esperar();
+            await TocarElemento(a, lista, producto);
             var sucursal = Assert.IsType<ProductoEnSucursalesContent>(a.PaginaActual).Descendientes().OfType<ProductoEnSucursalView>()
                 .Single(v => v.Descendientes().OfType<Label>().Any(l => l.Text == "Farmacia Demo Maracaibo"));
             Assert.Contains(sucursal.Descendientes().OfType<Label>(), l => l.Text != null && l.Text.Contains("$ 15"));

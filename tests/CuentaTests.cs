@@ -5,6 +5,7 @@ using Fenroza.Host;
 using Fenroza.Views;
 using Xamarin.Forms;
 using Xunit;
+using static Fenroza.Tests.Pantallas;
 
 namespace Fenroza.Tests
 {
@@ -15,30 +16,6 @@ namespace Fenroza.Tests
     public class CuentaTests
     {
         // ---------------------------------------------------------------- ayudas de pantalla
-
-        static async Task<MenuDelUsuarioPage> PestanaUsuario(Arranque a)
-        {
-            var shell = (Shell)a.App.MainPage;
-            shell.CurrentItem.CurrentItem = shell.CurrentItem.Items.First(t => t.Title == "Usuario");
-            await a.Esperar();
-            return (MenuDelUsuarioPage)shell.CurrentPage;
-        }
-
-        /// <summary>Toca la opción del menú del usuario con ese título (como la muestra la lista).</summary>
-        static async Task TocarOpcion(Arranque a, MenuDelUsuarioPage menu, string titulo)
-        {
-            var lista = menu.Buscar<CollectionView>();
-            var vista = lista.ItemsSource.Cast<object>().Select(d => lista.Elemento(d))
-                .First(v => v.Descendientes().OfType<Label>().Any(l => l.Text == titulo));
-            vista.Descendientes().OfType<View>().First(v => v.GestureRecognizers.OfType<TapGestureRecognizer>().Any()).Tocar();
-            await a.Esperar();
-        }
-
-        static bool MenuTiene(MenuDelUsuarioPage menu, string titulo)
-        {
-            var lista = menu.Buscar<CollectionView>();
-            return lista.ItemsSource.Cast<object>().Any(d => lista.Elemento(d).Descendientes().OfType<Label>().Any(l => l.Text == titulo));
-        }
 
         /// <summary>La fila de iconos de la cabecera del menú cuyo texto es ese (editar: el nombre; salir: "Cerrar sesión").</summary>
         static async Task TocarCabecera(Arranque a, MenuDelUsuarioPage menu, string texto)
@@ -77,7 +54,7 @@ namespace Fenroza.Tests
             Assert.False(UserSesion.userSesion.IsInvitado);
             var menu = (MenuDelUsuarioPage)a.PaginaActual;
             Assert.Contains("Ana Pérez", a.Pantalla());
-            Assert.True(MenuTiene(menu, "Cambiar clave de acceso"));
+            Assert.True(menu.Opciones().Any(o => o.Nombre == "Cambiar clave de acceso"));
             Assert.Equal("cliente@fenroza.test", await Xamarin.Essentials.SecureStorage.GetAsync("Username"));
             Assert.Equal("cliente123", await Xamarin.Essentials.SecureStorage.GetAsync("Password"));
             Assert.Contains(Prueba.Datos.Filas("Sesiones"), s => s.Texto("Token") == UserSesion.userSesion.TokenSecurity && s.Entero("ClienteId") == 2);

@@ -7,6 +7,7 @@ using Fenroza.ViewModels;
 using Fenroza.Views;
 using Xamarin.Forms;
 using Xunit;
+using static Fenroza.Tests.Pantallas;
 
 namespace Fenroza.Tests
 {
@@ -14,27 +15,6 @@ namespace Fenroza.Tests
     public class MenuDelUsuarioTests
     {
         const string Cliente = "cliente@fenroza.test", ClaveCliente = "cliente123";
-
-        /// <summary>Abre la pestaña Usuario y devuelve los nombres de su menú.</summary>
-        static async Task<CollectionView> AbrirUsuario(Arranque a)
-        {
-            var shell = (Shell)a.App.MainPage;
-            shell.CurrentItem.CurrentItem = shell.CurrentItem.Items.Single(t => t.Title == "Usuario");
-            await a.Esperar();
-            return Assert.IsType<MenuDelUsuarioPage>(a.PaginaActual).Buscar<CollectionView>();
-        }
-
-        static string[] Nombres(CollectionView menu) => menu.ItemsSource.Cast<MenuDelUsuarioItemViewModel>().Select(i => i.Nombre).ToArray();
-
-        /// <summary>Toca una opción del menú del usuario (la fila construida desde su plantilla) y devuelve la página que abre.</summary>
-        static async Task<Page> Opcion(Arranque a, string nombre)
-        {
-            var menu = await AbrirUsuario(a);
-            var item = menu.ItemsSource.Cast<MenuDelUsuarioItemViewModel>().Single(i => i.Nombre == nombre);
-            menu.Elemento(item).Buscar<MenuDelUsuarioItemView>().Content.Tocar();
-            await a.Esperar();
-            return a.PaginaActual;
-        }
 
         // ---------------------------------------------------------------- J25
 
@@ -48,17 +28,17 @@ namespace Fenroza.Tests
         static async Task MenuDelCliente(Arranque a)
         {
             await a.Esperar();
-            var menu = await AbrirUsuario(a);
+            var menu = await PestanaUsuario(a);
             Assert.Equal(new[] { "Siguenos en", "Productos Favoritos", "Mis pedidos", "Envianos un mensaje", "Enlaces de Interes",
-                "Cambiar clave de acceso", "Cambiar direccíon de correo", "Registra aquí tu empresa o negocio" }, Nombres(menu));
-            var siguenos = menu.ItemsSource.Cast<MenuDelUsuarioItemViewModel>().First();
+                "Cambiar clave de acceso", "Cambiar direccíon de correo", "Registra aquí tu empresa o negocio" }, menu.Opciones().Select(o => o.Nombre));
+            var siguenos = menu.Opciones().First();
             Assert.Equal(2, siguenos.SourceIconosVisuales.Count(u => u.Contains("/redes/")));
         }
 
         static async Task MenuDelInvitado(Arranque a)
         {
             await a.Esperar();
-            Assert.Equal(new[] { "Siguenos en", "Enlaces de Interes" }, Nombres(await AbrirUsuario(a)));
+            Assert.Equal(new[] { "Siguenos en", "Enlaces de Interes" }, (await PestanaUsuario(a)).Opciones().Select(o => o.Nombre));
         }
 
         // ---------------------------------------------------------------- J26
@@ -82,7 +62,7 @@ namespace Fenroza.Tests
             Assert.Equal(new[] { "P001", "P009" }, Prueba.Datos.Filas("Favoritos").Where(f => f.Entero("ClienteId") == 2 && f.Entero("EmpresaId") == 1)
                 .Select(f => f.Texto("Codigo")).OrderBy(c => c));
 
-            var pagina = Assert.IsType<ProductosFavoritos>(await Opcion(a, "Productos Favoritos"));
+            var pagina = Assert.IsType<ProductosFavoritos>(await OpcionDelUsuario(a, "Productos Favoritos"));
             Assert.Contains("2 productos en su lista de favoritos", a.Pantalla());
             var productos = pagina.Descendientes().OfType<ProductoBuscadoView>().ToList();
             Assert.Equal(new[] { "Atamel 500 mg x 20 tabletas", "Protector solar FPS 50 120 ml" },
@@ -92,7 +72,7 @@ namespace Fenroza.Tests
             await a.Esperar();
             Assert.Equal("P009", Prueba.Datos.Filas("Favoritos").Single().Texto("Codigo"));
             await a.Atras();
-            Assert.IsType<ProductosFavoritos>(await Opcion(a, "Productos Favoritos"));
+            Assert.IsType<ProductosFavoritos>(await OpcionDelUsuario(a, "Productos Favoritos"));
             Assert.Contains("Un solo producto en su lista de favoritos", a.Pantalla());
         }
 
@@ -115,7 +95,7 @@ namespace Fenroza.Tests
         static async Task EnviarMensaje(Arranque a)
         {
             await a.Esperar();
-            await Opcion(a, "Envianos un mensaje");
+            await OpcionDelUsuario(a, "Envianos un mensaje");
             await Escribir(a, 1, "Pago móvil", "¿Aceptan pago móvil los domingos?");
             Assert.Equal("Exito: Su mensaje ha sido enviado. Le responderemos a la brevedad posible.", a.Alertas.Last());
             var mensaje = Prueba.Datos.Filas("ReclamosOrSugerencias").Last();
@@ -129,7 +109,7 @@ namespace Fenroza.Tests
         static async Task MensajesRechazados(Arranque a)
         {
             await a.Esperar();
-            await Opcion(a, "Envianos un mensaje");
+            await OpcionDelUsuario(a, "Envianos un mensaje");
             await Escribir(a, 0, "", "Falta el asunto");
             Assert.Equal("Disculpa: Debe indicar un asunto para el mensaje que deseas enviar", a.Alertas.Last());
             Assert.Single(Prueba.Datos.Filas("ReclamosOrSugerencias"));
@@ -192,7 +172,7 @@ namespace Fenroza.Tests
         static async Task AbrirEnlace(Arranque a)
         {
             await a.Esperar();
-            var pagina = Assert.IsType<EnlacesDeInteresPage>(await Opcion(a, "Enlaces de Interes"));
+            var pagina = Assert.IsType<EnlacesDeInteresPage>(await OpcionDelUsuario(a, "Enlaces de Interes"));
             Assert.Contains("Uso responsable de medicamentos", a.Pantalla());
             Assert.Contains("Calendario de vacunación", a.Pantalla());
             Assert.DoesNotContain("Recetas con harina de maíz", a.Pantalla());
@@ -206,7 +186,7 @@ namespace Fenroza.Tests
         static async Task AbrirRedSocial(Arranque a)
         {
             await a.Esperar();
-            var pagina = Assert.IsType<RedesSocialesPage>(await Opcion(a, "Siguenos en"));
+            var pagina = Assert.IsType<RedesSocialesPage>(await OpcionDelUsuario(a, "Siguenos en"));
             var redes = pagina.Descendientes().OfType<RedSocialButtonView>().ToList();
             Assert.Equal("Instagram", Assert.Single(redes).Buscar<Label>().Text);
             redes[0].Buscar<Frame>().Tocar();

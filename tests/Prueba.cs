@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -9,6 +10,8 @@ using System.Runtime.Loader;
 using System.Threading.Tasks;
 using ApiRest;
 using Fenroza.Host;
+using Fenroza.ViewModels;
+using Fenroza.Views;
 using Microsoft.AspNetCore.Builder;
 using Xamarin.Forms;
 using Xunit;
@@ -140,5 +143,60 @@ namespace Fenroza.Tests
             elemento.Descendientes().OfType<T>().First(e => condicion == null || condicion(e));
 
         public static Button Boton(this Element elemento, string texto) => elemento.Buscar<Button>(b => b.Text == texto);
+
+        /// <summary>La etiqueta con ese texto.</summary>
+        public static Label Etiqueta(this Element elemento, string texto) => elemento.Buscar<Label>(l => l.Text == texto);
+
+        /// <summary>La vista misma o la primera de dentro que tiene un gesto de toque.</summary>
+        public static View Tocable(this View vista) =>
+            new Element[] { vista }.Concat(vista.Descendientes()).OfType<View>().First(v => v.GestureRecognizers.OfType<TapGestureRecognizer>().Any());
+
+        /// <summary>Construye el elemento de la lista para ese dato y lo toca como el dedo (su vista tocable).</summary>
+        public static async Task TocarElemento(Arranque a, ItemsView lista, object dato)
+        {
+            lista.Elemento(dato).Tocable().Tocar();
+            await a.Esperar();
+        }
+
+        /// <summary>Elige la pestaña del Shell con ese título ("Inicio", "Carrito", "Usuario") y devuelve su página.</summary>
+        public static async Task<Page> Pestana(Arranque a, string titulo)
+        {
+            var shell = (Shell)a.App.MainPage;
+            shell.CurrentItem.CurrentItem = shell.CurrentItem.Items.Single(t => t.Title == titulo);
+            await a.Esperar();
+            return shell.CurrentPage;
+        }
+
+        /// <summary>La pestaña Usuario: el menú del usuario.</summary>
+        public static async Task<MenuDelUsuarioPage> PestanaUsuario(Arranque a) => Assert.IsType<MenuDelUsuarioPage>(await Pestana(a, "Usuario"));
+
+        /// <summary>Las opciones de menú (MenuDelUsuarioItemViewModel) de las listas de la página, en su orden.</summary>
+        public static IEnumerable<MenuDelUsuarioItemViewModel> Opciones(this Page pagina) =>
+            pagina.Descendientes().OfType<ItemsView>().SelectMany(l => l.ItemsSource?.OfType<MenuDelUsuarioItemViewModel>() ?? Enumerable.Empty<MenuDelUsuarioItemViewModel>());
+
+        /// <summary>Toca la opción de menú de ese nombre en la página (su fila, construida desde la plantilla de su lista).</summary>
+        public static async Task TocarOpcion(Arranque a, Page pagina, string nombre)
+        {
+            var lista = pagina.Descendientes().OfType<ItemsView>().SingleOrDefault(l => l.ItemsSource?.OfType<MenuDelUsuarioItemViewModel>().Any(o => o.Nombre == nombre) == true);
+            if (lista == null)
+                Assert.Fail("No está la opción " + nombre + "\n" + a.Pantalla());
+            await TocarElemento(a, lista, lista.ItemsSource.OfType<MenuDelUsuarioItemViewModel>().Single(o => o.Nombre == nombre));
+        }
+
+        /// <summary>Pestaña Usuario → la opción del menú con ese nombre; devuelve la página a la vista.</summary>
+        public static async Task<Page> OpcionDelUsuario(Arranque a, string nombre)
+        {
+            await TocarOpcion(a, await PestanaUsuario(a), nombre);
+            return a.PaginaActual;
+        }
+
+        /// <summary>Pestaña Usuario → "Gestiones administrativas" (la consola) → la opción dada, si se da; devuelve la página a la vista.</summary>
+        public static async Task<Page> AbrirConsola(Arranque a, string opcion = null)
+        {
+            var consola = Assert.IsType<GestionesAdministrativasPage>(await OpcionDelUsuario(a, "Gestiones administrativas"));
+            if (opcion != null)
+                await TocarOpcion(a, consola, opcion);
+            return a.PaginaActual;
+        }
     }
 }

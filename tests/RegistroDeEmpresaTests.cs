@@ -6,6 +6,7 @@ using Fenroza.ViewModels;
 using Fenroza.Views;
 using Xamarin.Forms;
 using Xunit;
+using static Fenroza.Tests.Pantallas;
 
 namespace Fenroza.Tests
 {
@@ -17,7 +18,7 @@ namespace Fenroza.Tests
 
         static async Task RegistrarEmpresa(Arranque a)
         {
-            await AbrirDelMenu(a, "Registra aquí tu empresa o negocio");
+            await OpcionDelUsuario(a, "Registra aquí tu empresa o negocio");
             var registro = Assert.IsType<EmpresaRegistroPage>(a.PaginaActual);
             Elegir(Tras<Picker>(registro, "Pais de origen:"), "Venezuela");
             Elegir(Tras<Picker>(registro, "Seleccione el area comercial de sus empresas o negocios:"), "Farmacia");
@@ -153,7 +154,7 @@ namespace Fenroza.Tests
         static async Task ConfirmacionYNombre(Arranque a)
         {
             int empresas = Prueba.Datos.Filas("Empresas").Count;
-            await AbrirDelMenu(a, "Registra aquí tu empresa o negocio");
+            await OpcionDelUsuario(a, "Registra aquí tu empresa o negocio");
             var registro = a.PaginaActual;
             Elegir(Tras<Picker>(registro, "Pais de origen:"), "Venezuela");
             Elegir(Tras<Picker>(registro, "Seleccione el area comercial de sus empresas o negocios:"), "Farmacia");
@@ -180,8 +181,7 @@ namespace Fenroza.Tests
 
         static async Task ModificarRegistro(Arranque a)
         {
-            await AbrirDelMenu(a, "Gestiones administrativas");
-            await AbrirDelMenu(a, "Modificar registro de empresa");
+            await AbrirConsola(a, "Modificar registro de empresa");
             var registro = Assert.IsType<EditarEmpresaRegistroPage>(a.PaginaActual);
             var nombre = registro.Buscar<Entry>(e => e.Placeholder == "Ingrese el nombre comercial de su grupo de empresas o negocios");
             Assert.Equal("Farmacia Demo", nombre.Text);
@@ -209,7 +209,7 @@ namespace Fenroza.Tests
 
             // Un token de sincronización nuevo para la sucursal.
             a.Respuestas.Enqueue("Si");
-            Fila(sucursales, "Farmacia Demo Sede Centro").Buscar<Label>(l => l.Text == "Generar nuevo token de sincronzación").Tocar();
+            Fila(sucursales, "Farmacia Demo Sede Centro").Etiqueta("Generar nuevo token de sincronzación").Tocar();
             await a.Esperar();
             string token = Prueba.Datos.Buscar("Sucursales", "SucursalId", 1).Texto("TokenDeSincronizacion");
             Assert.NotEqual("", token);
@@ -231,22 +231,6 @@ namespace Fenroza.Tests
 
         // ---------------------------------------------------------------- cómo toca la pantalla un usuario
 
-        /// <summary>Toca la opción del menú del usuario (pestaña Usuario) o de la página de menú a la vista.</summary>
-        static async Task AbrirDelMenu(Arranque a, string opcion)
-        {
-            if (!(a.PaginaActual is GestionesAdministrativasPage))
-            {
-                var shell = (Shell)a.App.MainPage;
-                shell.CurrentItem.CurrentItem = shell.CurrentItem.Items[2];
-                await a.Esperar();
-            }
-            var lista = a.PaginaActual.Descendientes().OfType<CollectionView>().First(l => l.ItemsSource != null
-                && l.ItemsSource.Cast<object>().OfType<MenuDelUsuarioItemViewModel>().Any(i => i.Nombre == opcion));
-            var item = lista.ItemsSource.Cast<object>().OfType<MenuDelUsuarioItemViewModel>().First(i => i.Nombre == opcion);
-            lista.Elemento(item).Buscar<StackLayout>(s => s.GestureRecognizers.Count > 0).Tocar();
-            await a.Esperar();
-        }
-
         static async Task Pulsar(Arranque a, Element donde, string boton)
         {
             donde.Boton(boton).SendClicked();
@@ -256,7 +240,7 @@ namespace Fenroza.Tests
         /// <summary>El control que sigue a la etiqueta con ese texto en su mismo contenedor.</summary>
         static T Tras<T>(Element pagina, string etiqueta) where T : View
         {
-            var label = pagina.Buscar<Label>(l => l.Text == etiqueta);
+            var label = pagina.Etiqueta(etiqueta);
             var hermanos = ((Layout<View>)label.Parent).Children;
             return hermanos.Skip(hermanos.IndexOf(label) + 1).OfType<T>().First();
         }
@@ -268,7 +252,7 @@ namespace Fenroza.Tests
             picker.SelectedItem = picker.ItemsSource.Cast<object>().First(o => o.ToString() == texto);
 
         static Switch Interruptor(Element pagina, string etiqueta) =>
-            ((Layout<View>)pagina.Buscar<Label>(l => l.Text == etiqueta).Parent).Children.OfType<Switch>().Single();
+            ((Layout<View>)pagina.Etiqueta(etiqueta).Parent).Children.OfType<Switch>().Single();
 
         /// <summary>La fila (con su gesto de toque) de una sucursal en la lista de sucursales del grupo.</summary>
         static StackLayout Fila(Page sucursales, string nombre) =>
