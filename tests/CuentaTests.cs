@@ -54,7 +54,7 @@ namespace Fenroza.Tests
             Assert.False(UserSesion.userSesion.IsInvitado);
             var menu = (MenuDelUsuarioPage)a.PaginaActual;
             Assert.Contains("Ana Pérez", a.Pantalla());
-            Assert.True(menu.Opciones().Any(o => o.Nombre == "Cambiar clave de acceso"));
+            Assert.Contains(menu.Opciones(), o => o.Nombre == "Cambiar clave de acceso");
             Assert.Equal("cliente@fenroza.test", await Xamarin.Essentials.SecureStorage.GetAsync("Username"));
             Assert.Equal("cliente123", await Xamarin.Essentials.SecureStorage.GetAsync("Password"));
             Assert.Contains(Prueba.Datos.Filas("Sesiones"), s => s.Texto("Token") == UserSesion.userSesion.TokenSecurity && s.Entero("ClienteId") == 2);

@@ -54,12 +54,13 @@ namespace Fenroza.Tests
         }
 
         /// <summary>
-        /// Deja en el dispositivo la tienda abierta y, si se dan, las credenciales, como tras un uso anterior de la app:
+        /// Deja en el dispositivo la tienda abierta (si se da) y las credenciales (si se dan), como tras un uso anterior de la app:
         /// el próximo arranque abre esa tienda e inicia la sesión en silencio.
         /// </summary>
-        public void Recordar(int empresaId, string usuario = null, string password = null)
+        public void Recordar(int? empresaId, string usuario = null, string password = null)
         {
-            Xamarin.Essentials.SecureStorage.SetAsync("UltimoEmpresaId", empresaId.ToString()).Wait();
+            if (empresaId != null)
+                Xamarin.Essentials.SecureStorage.SetAsync("UltimoEmpresaId", empresaId.ToString()).Wait();
             if (usuario != null)
             {
                 Xamarin.Essentials.SecureStorage.SetAsync("Username", usuario).Wait();

@@ -20,8 +20,7 @@ namespace Fenroza.Tests
             using var p = new Prueba();
             p.Arrancar(ElegirLaBodega);
             // Lo que deja un inicio de sesión anterior (otro trabajo): las credenciales en el dispositivo.
-            Xamarin.Essentials.SecureStorage.SetAsync("Username", "cliente@fenroza.test").Wait();
-            Xamarin.Essentials.SecureStorage.SetAsync("Password", "cliente123").Wait();
+            p.Recordar(null, "cliente@fenroza.test", "cliente123");
             p.Arrancar(AbreLaBodegaConLaSesion);
         }
 
