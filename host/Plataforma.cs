@@ -3,6 +3,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.Loader;
 using System.Threading;
@@ -68,7 +69,7 @@ namespace Fenroza.Host
         public Assembly[] GetAssemblies()
         {
             var contexto = AssemblyLoadContext.GetLoadContext(GetType().Assembly);
-            return contexto == AssemblyLoadContext.Default ? AppDomain.CurrentDomain.GetAssemblies() : new List<Assembly>(contexto.Assemblies).ToArray();
+            return contexto == AssemblyLoadContext.Default ? AppDomain.CurrentDomain.GetAssemblies() : contexto.Assemblies.ToArray();
         }
 
         public string GetHash(string input) => input.GetHashCode().ToString("x");
