@@ -27,7 +27,7 @@ namespace Fenroza.Tests
             await Agregar(a, Centro, "2");
             Assert.Contains("[toast] Se agregaron (2) Atamel 500 mg x 20 tabletas a su carrito de compras", a.Dialogos.Mensajes);
             await Agregar(a, Centro, "3");
-            await Agregar(a, Este, "1");
+            Assert.Contains(" 3.60 = 3.60", await Agregar(a, Este, "1"));
             int avisos = a.Dialogos.Mensajes.Count;
             await Agregar(a, Centro, "0");
             Assert.Equal(avisos, a.Dialogos.Mensajes.Count);
@@ -189,7 +189,7 @@ namespace Fenroza.Tests
             Assert.Contains("No se econtraron pedidos enviados recientemente", a.Pantalla());
             await a.Atras();
 
-            await EnviarPedidoDeAtamel(a, (Centro, "2"));
+            await EnviarPedidoDeAtamel(a, (Centro, "2.05"));
 
             ((CarritoDeCompraPage)a.PaginaActual).Boton("Mis pedidos enviados").SendClicked();
             await a.Esperar();
@@ -203,7 +203,8 @@ namespace Fenroza.Tests
             string pantalla = a.Pantalla();
             Assert.Contains("000001", pantalla);
             Assert.Contains("En espera por aprobación", pantalla);
-            Assert.Contains("7.00", pantalla);
+            Assert.Contains("7.18", pantalla);
+            Assert.Contains("\n2.05\n", pantalla);
         }
 
         // ------------------------------------------------------------------ J16
@@ -314,8 +315,8 @@ namespace Fenroza.Tests
             await TocarElemento(a, destacados, producto);
         }
 
-        /// <summary>En la página del producto: la sucursal → "Agregar al Carrito" → cantidad → Aceptar.</summary>
-        static async Task Agregar(Arranque a, string sucursal, string cantidad)
+        /// <summary>En la página del producto: la sucursal → "Agregar al Carrito" → cantidad → Aceptar; devuelve la pantalla de la ventana.</summary>
+        static async Task<string> Agregar(Arranque a, string sucursal, string cantidad)
         {
             var fila = a.PaginaActual.Descendientes().OfType<ProductoEnSucursalView>()
                 .Single(v => ((ProductoEnSucursalViewModel)v.BindingContext).SucursalNombre == sucursal);
@@ -323,8 +324,10 @@ namespace Fenroza.Tests
             await a.Esperar();
             var ventana = Assert.IsType<CantidadDeLaComraDelProductoPage>(a.PaginaActual);
             ventana.Buscar<Entry>().Text = cantidad;
+            string pantalla = a.Pantalla();
             ventana.Boton("Aceptar").SendClicked();
             await a.Esperar();
+            return pantalla;
         }
 
         /// <summary>La pestaña Carrito; devuelve la pantalla.</summary>

@@ -112,7 +112,7 @@ namespace Fenroza.Tests
             p.Arrancar(RegionRecordada);
         }
 
-        static Picker Selector(Arranque a) =>
+        internal static Picker Selector(Arranque a) =>
             ((AppShellFlyoutHeader)((Shell)a.App.MainPage).FlyoutHeader).FindByName<Picker>("gruposDeEmpresas");
 
         static async Task ElegirRegion(Arranque a)

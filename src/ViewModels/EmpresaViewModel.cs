@@ -73,6 +73,7 @@ namespace Fenroza.ViewModels
 
             WebService.Empresa = empresa;
             WebService.EmpresaId = empresa.EmpresaId;
+            WebService.EmpresaGrupoId = 0;
             // Stored as text because SecureStorage only keeps strings.
             await SecureStorage.SetAsync("UltimoEmpresaId", WebService.Empresa.EmpresaId.ToString());
 

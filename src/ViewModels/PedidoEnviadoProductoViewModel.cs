@@ -1,4 +1,5 @@
 using System;
+using System.Text.RegularExpressions;
 using Fenroza.Lib.Model;
 
 namespace Fenroza.ViewModels
@@ -18,10 +19,11 @@ namespace Fenroza.ViewModels
 
         public decimal Cantidad { get => pedidoEnviadoProducto.Cantidad; }
         /// <summary>
-        /// Decimal ToString keeps the stored scale and follows the current culture, so 2.00 becomes
-        /// "2" and 2.50 becomes "2.50"; with a comma decimal separator nothing is stripped.
+        /// Decimal ToString keeps the stored scale and follows the current culture; only a point
+        /// followed by zeros alone is stripped, so 2.00 becomes "2", 2.50 stays "2.50" and 1.05
+        /// "1.05"; with a comma decimal separator nothing is stripped.
         /// </summary>
-        public string CantidadFormateada { get => pedidoEnviadoProducto.Cantidad.ToString().Replace(".00", "").Replace(".0", ""); }
+        public string CantidadFormateada { get => Regex.Replace(pedidoEnviadoProducto.Cantidad.ToString(), @"\.0+$", ""); }
         public string PrecioUnitarioFormateado { get => pedidoEnviadoProducto.Precio.ToString("N2"); }
         /// <summary>
         /// Line total is computed here, not read from the model: 3 x 1.50 shows "4.50".

@@ -394,7 +394,7 @@ namespace Fenroza.ViewModels
         public decimal PrecioUnitarioDelProducto
         { 
             get {
-                return productoBuscadoViewModel.PrecioUnitarioDelProducto;
+                return productoBuscadoSucursal.Precio;
             } 
         }
 

@@ -31,12 +31,13 @@ namespace Fenroza.Views
             ActualizarVista();
         }
         /// <summary>
-        /// Parameterless constructor for XAML use: no view model, no click handler and
-        /// productoBuscado stays null.
+        /// Parameterless constructor for XAML use: no view model and productoBuscado stays null,
+        /// so the similar products are read from the binding context.
         /// </summary>
         public ProductoBuscadoView()
         {
             InitializeComponent();
+            buttonSimilares.Clicked += ButtonSimilares_Clicked;
         }
 
         public void ActualizarVista()
@@ -51,7 +52,8 @@ namespace Fenroza.Views
 
         private async void ButtonSimilares_Clicked(object sender, EventArgs e)
         {
-            await Application.Current.MainPage.Navigation.PushAsync(new BuscadorDeProductosContent(productoBuscado.Generico, is_similares: true));
+            ProductoBuscado producto = productoBuscado ?? ((ProductoBuscadoViewModel)BindingContext).ProductoBuscado;
+            await Application.Current.MainPage.Navigation.PushAsync(new BuscadorDeProductosContent(producto.Generico, is_similares: true));
         }
 
         private async void AgregarOrQuitarFavorito()
