@@ -21,7 +21,7 @@ namespace Fenroza.Tests
         [Fact]
         public void J33_LaConsolaListaUnaOpcionPorPermiso()
         {
-            Prueba.Ejecutar(1, Admin, Clave, ConsolaDelAdministrador);
+            Prueba.Ejecutar(1, null, null, ConsolaDelAdministrador);
 
             using var prueba = new Prueba();
             Prueba.Datos.AsignarPermisos(2, 1, new[] { 15, 13 });
@@ -29,8 +29,11 @@ namespace Fenroza.Tests
             prueba.Arrancar(ConsolaConDosPermisos);
         }
 
+        /// <summary>Ingresa en la Farmacia tras abrir la Bodega la última vez: la consola tiene los permisos de la tienda abierta.</summary>
         static async Task ConsolaDelAdministrador(Arranque a)
         {
+            Prueba.Datos.Buscar("Clientes", "ClienteId", 1)["UltimaEmpresaId"] = 2;
+            await CuentaTests.Ingresar(a, Admin, Clave);
             var consola = await AbrirConsola(a);
             Assert.Equal(new[]
             {

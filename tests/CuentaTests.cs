@@ -32,7 +32,7 @@ namespace Fenroza.Tests
             return Assert.IsType<IngresarContent>(a.Popups.PopupStack.Last());
         }
 
-        static async Task Ingresar(Arranque a, string email, string password)
+        internal static async Task Ingresar(Arranque a, string email, string password)
         {
             var popup = await AbrirIngresar(a);
             popup.FindByName<Entry>("textUsername").Text = email;

@@ -33,6 +33,8 @@ namespace Fenroza.Tests
                 "Cambiar clave de acceso", "Cambiar direccíon de correo", "Registra aquí tu empresa o negocio" }, menu.Opciones().Select(o => o.Nombre));
             var siguenos = menu.Opciones().First();
             Assert.Equal(2, siguenos.SourceIconosVisuales.Count(u => u.Contains("/redes/")));
+            var fila = menu.Buscar<CollectionView>(l => l.ItemsSource == TiendaOnlineViewModel.Current.OpcionesMenuDelUsuario).Elemento(siguenos);
+            Assert.Equal(siguenos.SourceIconosVisuales, fila.Buscar<MenuDelUsuarioItemIconosVisualesView>().Descendientes().OfType<Image>().Select(i => ((UriImageSource)i.Source).Uri.ToString()));
         }
 
         static async Task MenuDelInvitado(Arranque a)
@@ -44,15 +46,28 @@ namespace Fenroza.Tests
         // ---------------------------------------------------------------- J26
 
         [Fact]
-        public void J26_LosProductosMarcadosConLaEstrellaSonLosFavoritos() => Prueba.Ejecutar(1, Cliente, ClaveCliente, MarcarFavoritos);
+        public void J26_LosProductosMarcadosConLaEstrellaSonLosFavoritos()
+        {
+            using var p = new Prueba();
+            p.Recordar(1, Cliente, ClaveCliente);
+            p.Arrancar(MarcarFavoritos);
+            p.Arrancar(DestacadoFavoritoAlArrancar);
+        }
 
         static Label Estrella(View producto) => producto.Buscar<ProductoBuscadoIconosView>().FindByName<Label>("labelIsFavorito");
 
         static async Task MarcarFavoritos(Arranque a)
         {
             await a.Esperar();
+            // La estrella de la búsqueda de la portada: el mismo producto entre los destacados la sigue.
+            await NavegacionTests.Buscar(a, "atamel");
+            var buscados = a.PaginaActual.Buscar<ProductosBuscadosEnHomeView>().Buscar<CollectionView>();
+            Estrella(buscados.Elemento(TiendaOnlineViewModel.Current.ProductosBuscadosEnHome.Single())).Tocar();
+            await a.Esperar();
+            Assert.True(TiendaOnlineViewModel.Current.ProductosDestacados.Single(x => x.Codigo == "P001").IsProductoFavorito);
+
             var destacados = ((HomeContent)a.PaginaActual).FindByName<ProductosDestacadosView>("listaDeProductosDestacados").Buscar<CollectionView>();
-            foreach (var producto in destacados.ItemsSource.Cast<object>().ToList())
+            foreach (var producto in destacados.ItemsSource.Cast<ProductoBuscadoViewModel>().Where(x => !x.IsProductoFavorito).ToList())
             {
                 var estrella = Estrella(destacados.Elemento(producto));
                 Assert.True(estrella.IsVisible);
@@ -71,9 +86,17 @@ namespace Fenroza.Tests
             Estrella(productos.Single(p => ((ProductoBuscadoViewModel)p.BindingContext).Codigo == "P001")).Tocar();
             await a.Esperar();
             Assert.Equal("P009", Prueba.Datos.Filas("Favoritos").Single().Texto("Codigo"));
+            Assert.Contains("Un solo producto en su lista de favoritos", a.Pantalla());
             await a.Atras();
             Assert.IsType<ProductosFavoritos>(await OpcionDelUsuario(a, "Productos Favoritos"));
             Assert.Contains("Un solo producto en su lista de favoritos", a.Pantalla());
+        }
+
+        /// <summary>Los destacados de un arranque que ingresa con las credenciales guardadas traen sus favoritos.</summary>
+        static Task DestacadoFavoritoAlArrancar(Arranque a)
+        {
+            Assert.True(TiendaOnlineViewModel.Current.ProductosDestacados.Single(x => x.Codigo == "P009").IsProductoFavorito);
+            return Task.CompletedTask;
         }
 
         // ---------------------------------------------------------------- J27
@@ -98,6 +121,7 @@ namespace Fenroza.Tests
             await OpcionDelUsuario(a, "Envianos un mensaje");
             await Escribir(a, 1, "Pago móvil", "¿Aceptan pago móvil los domingos?");
             Assert.Equal("Exito: Su mensaje ha sido enviado. Le responderemos a la brevedad posible.", a.Alertas.Last());
+            Assert.IsType<MenuDelUsuarioPage>(a.PaginaActual);
             var mensaje = Prueba.Datos.Filas("ReclamosOrSugerencias").Last();
             Assert.Equal((2, 2, 2, "Pago móvil", "¿Aceptan pago móvil los domingos?", false),
                 (mensaje.Entero("EmpresaId"), mensaje.Entero("ClienteId"), mensaje.Entero("TipoId"), mensaje.Texto("Asunto"), mensaje.Texto("Descripcion"), mensaje.Bool("IsRespondido")));
@@ -115,6 +139,7 @@ namespace Fenroza.Tests
             Assert.Single(Prueba.Datos.Filas("ReclamosOrSugerencias"));
 
             await Escribir(a, 0, "Demora", "El pedido tardó dos horas.");
+            await OpcionDelUsuario(a, "Envianos un mensaje");
             await Escribir(a, 0, "Otra vez", "Segundo mensaje del día.");
             Assert.Equal("Disculpa: Solo se permite enviar un solo mensaje por día. Intente nuevamente mañana.", a.Alertas.Last());
             Assert.Equal(2, Prueba.Datos.Filas("ReclamosOrSugerencias").Count);

@@ -154,7 +154,7 @@ namespace Fenroza.Tests
 
         // ---------------------------------------------------------------- J8 buscador de la portada
 
-        static async Task Buscar(Arranque a, string texto)
+        internal static async Task Buscar(Arranque a, string texto)
         {
             var barra = a.PaginaActual.Buscar<SearchBar>();
             barra.Text = texto;

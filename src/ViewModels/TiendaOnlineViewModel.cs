@@ -1220,6 +1220,13 @@ namespace Fenroza.ViewModels
 
         internal void ActualizarVistaDeIconoDeFavoritoEnProductosDestacados(string codigo, bool isProductoFavorito)
         {
+            foreach (ProductoBuscadoViewModel productoDestacado in ProductosDestacados)
+            {
+                if (productoDestacado.Codigo == codigo)
+                {
+                    productoDestacado.IsProductoFavorito = isProductoFavorito;
+                }
+            }
         }
 
         /**

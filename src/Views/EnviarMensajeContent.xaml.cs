@@ -64,7 +64,7 @@ namespace Fenroza.Views
                             // The page is closed before the alert is awaited, so the success
                             // message appears over the previous page; Limpiar then resets the
                             // inputs on this page.
-                            SendBackButtonPressed();
+                            await Navigation.PopAsync();
                             await DisplayAlert("Exito", resultado.Mensaje, "Aceptar" );                             
                             Limpiar();
 

@@ -97,6 +97,7 @@ namespace Fenroza.Views
                         // The session is set up before the views are refreshed, so the refresh at
                         // the next step sees the new session. Keep this order.
                         await UserSesion.EstablecerSesion(userSesion);
+                        await UserSesion.userSesion.ActualizarPermisosAsync();
 
                         // The views are refreshed before the popup closes, so the screen
                         // underneath already shows the signed-in state when it reappears.

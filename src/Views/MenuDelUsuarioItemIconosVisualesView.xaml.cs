@@ -1,4 +1,5 @@
 using System;
+using Fenroza.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -19,6 +20,15 @@ namespace Fenroza.Views
 
         void MenuDelUsuarioItemIconosVisualesView_BindingContextChanged(object sender, EventArgs e)
         {
+            // One icon a source, 25 wide plus its margins: the 31 that WidthColumnIconosVisuales reserves for each.
+            iconosVisuales.Children.Clear();
+            if (BindingContext is MenuDelUsuarioItemViewModel item)
+            {
+                foreach (string source in item.SourceIconosVisuales)
+                {
+                    iconosVisuales.Children.Add(new Image { Source = source, WidthRequest = 25, HeightRequest = 25, Margin = new Thickness(3, 0) });
+                }
+            }
         }
     }
 }

@@ -28,6 +28,7 @@ namespace Fenroza.Views
             // buttonSimilares only exists after InitializeComponent, so the handler must be
             // attached after it.
             buttonSimilares.Clicked += ButtonSimilares_Clicked;
+            ((ProductoBuscadoViewModel)BindingContext).PropertyChanged += (s, e) => { if (e.PropertyName == "IsProductoFavorito") AgregarOrQuitarFavorito(); };
             ActualizarVista();
         }
         /// <summary>
@@ -58,8 +59,7 @@ namespace Fenroza.Views
 
         private async void AgregarOrQuitarFavorito()
         {
-           
-
+            IproductosFavoritos?.AgregarOrQuitarFavorito(productoBuscado);
         }
 
         public void RefrescarLista()
@@ -74,12 +74,12 @@ namespace Fenroza.Views
 
         internal void DejarDeVisualizarFavorito()
         {
-           
+            IsVisible = false;
         }
 
         internal void VisualizarFavorito()
         {
-          
+            IsVisible = true;
         }
 
         internal async Task RaisePropertyChangedConUserSesion()

@@ -69,7 +69,11 @@ namespace ApiRest
             JsonObject sesion = null;
             var cliente = p.Datos.ClientePorCredenciales(p.Texto("Username"), p.Texto("Password"));
             if (cliente != null && cliente.Bool("IsCorreoVerificado"))
+            {
                 sesion = Vistas.UserSesion(p, cliente, p.Datos.NuevaSesion(cliente.Entero("ClienteId")), empresaId);
+                // Los favoritos de los destacados son los de este cliente.
+                p.Cliente = cliente;
+            }
             else
                 cliente = p.Cliente;
 

@@ -50,7 +50,7 @@ namespace ApiRest
         JsonObject cliente;
         bool clienteBuscado;
 
-        /// <summary>El cliente del ClienteTokenSecurity recibido, o null para un invitado.</summary>
+        /// <summary>El cliente del ClienteTokenSecurity recibido, o null para un invitado; el script que lo identifica de otra forma (credenciales) lo fija.</summary>
         public JsonObject Cliente
         {
             get
@@ -58,6 +58,7 @@ namespace ApiRest
                 if (!clienteBuscado) { cliente = Datos.ClientePorToken(Token); clienteBuscado = true; }
                 return cliente;
             }
+            set { cliente = value; clienteBuscado = true; }
         }
 
         public int ClienteId => Cliente == null ? 0 : Cliente.Entero("ClienteId");

@@ -4,7 +4,7 @@ using System.Text.Json.Nodes;
 namespace ApiRest
 {
     /// <summary>
-    /// Trabajos J17–J24: endpoints.md §1.1–§1.9, §2.2–§2.3. Aquí no sale ningún correo; lo que el servidor real mandaría
+    /// Trabajos J17–J24: endpoints.md §1.1–§1.10, §2.2–§2.3. Aquí no sale ningún correo; lo que el servidor real mandaría
     /// por correo surte efecto en el acto, con una sola regla: la clave que llevaría (la primera de un cliente nuevo y la
     /// renovada) es el número de identificación del cliente, y el enlace de verificación que llevaría cuenta como
     /// abierto (registrarse y pedir un nuevo enlace dejan el correo verificado; el cambio de correo se hace ya).
@@ -31,6 +31,10 @@ namespace ApiRest
             string token = p.Datos.NuevaSesion(cliente.Entero("ClienteId"));
             return Vistas.UserSesion(p, cliente, token, cliente.Entero("UltimaEmpresaId"));
         }
+
+        /// <summary>§1.10: los ids de permisos del cliente del token en la tienda enviada ([] para ninguno o sin sesión).</summary>
+        [Script("fenroza/permisos")]
+        static object Permisos(Peticion p) => p.Datos.PermisosDe(p.ClienteId, p.Entero("EmpresaId"));
 
         /// <summary>§1.2: el enlace "enviado" cuenta como abierto: el correo queda verificado.</summary>
         [Script("fenroza/enviarNuevoCodigoDeValidacionDeCorreo")]
