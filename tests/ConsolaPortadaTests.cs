@@ -152,6 +152,10 @@ namespace Fenroza.Tests
             Prueba.Foto();
             form.Boton("Cargar imagen").SendClicked();
             await a.Esperar();
+            // Otra vez a la galería, y se cancela: queda la foto ya elegida.
+            Environment.SetEnvironmentVariable("FENROZA_FOTO", null);
+            form.Boton("Cargar imagen").SendClicked();
+            await a.Esperar();
             form.Buscar<Entry>(e => e.Placeholder == "Ingrese el titulo o deje en blanco").Text = "Día de la madre";
             var grupos = form.FindByName<ContentView>("empresaGrupo").Buscar<Picker>();
             grupos.SelectedIndex = grupos.ItemsSource.Cast<Fenroza.Lib.Model.EmpresaGrupo>().ToList().FindIndex(g => g.Nombre == "Caracas");

@@ -254,6 +254,11 @@ namespace Fenroza.Tests
         static async Task HashtagsDelProducto(Arranque a)
         {
             Environment.SetEnvironmentVariable("FENROZA_OFERTAS", CantidadConOfertas().ToString());
+            // Atamel ya tiene #ofertas de portada: su página lo trae elegido.
+            Tarjeta(a, "P001").FindByName<Label>("labelGetionarHashtag").Tocar();
+            await a.Esperar();
+            Assert.Equal("ofertas", ((HashtagDelProductoViewModel)a.PaginaActual.BindingContext).HashtagDePortadaSeleccionado?.Nombre);
+            await a.Atras();
             Tarjeta(a, "P009").FindByName<Label>("labelGetionarHashtag").Tocar();
             await a.Esperar();
             var pagina = Assert.IsType<HashtagDelProductoPage>(a.PaginaActual);
@@ -309,6 +314,7 @@ namespace Fenroza.Tests
             await a.Esperar();
             Assert.False(ficha.Bool("IsProductoDestacado"));
             Assert.False(interruptor.IsToggled);
+            Assert.DoesNotContain(Destacados(a), p => p.Codigo == "P009");
 
             a.Respuestas.Enqueue("Si");
             Deslizar(interruptor, true);
@@ -316,6 +322,7 @@ namespace Fenroza.Tests
             Assert.Contains(a.Alertas, t => t.StartsWith("¿Destacar el producto?"));
             Assert.StartsWith("Exito: ", a.Alertas.Last());
             Assert.True(ficha.Bool("IsProductoDestacado"));
+            Assert.Contains(Destacados(a), p => p.Codigo == "P009");
         }
 
         static Task DestacadoEnLaPortada(Arranque a)

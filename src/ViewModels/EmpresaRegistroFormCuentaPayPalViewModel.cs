@@ -100,13 +100,14 @@ namespace Fenroza.ViewModels
             {
                 return EmpresaCuentaPayPal.IsZelle;
             }
-            // Setting Zelle always sets IsPayPal to the opposite value. Because of that, the check
-            // below never finds both flags true.
+            // Setting Zelle always sets IsPayPal to the opposite value and raises it. Because of
+            // that, the check below never finds both flags true.
             set
             {
                 EmpresaCuentaPayPal.IsZelle = value;
                 RaisePropertyChanged("IsZelle");
                 EmpresaCuentaPayPal.IsPayPal = !value;
+                RaisePropertyChanged("IsPayPal");
                 if (EmpresaCuentaPayPal.IsZelle && EmpresaCuentaPayPal.IsPayPal)
                 {
                     EmpresaCuentaPayPal.IsPayPal = false;

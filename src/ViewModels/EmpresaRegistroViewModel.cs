@@ -995,6 +995,7 @@ namespace Fenroza.ViewModels
                         {
                             //En caso de nuevo registro de empresa, hay que asignarlo
                             this.EmpresaRegistro.EmpresaId = resultado.IdAfectado;
+                            RaisePropertyChanged("TextButtonGuardar");
 
                             //Solo puede entrar en este caso cuando es un registro nuevo de empresa
                             if (IsGuardarEmpresaRegistroEnStorage)

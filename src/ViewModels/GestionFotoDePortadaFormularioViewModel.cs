@@ -325,13 +325,11 @@ namespace Fenroza.ViewModels
                     MaxWidthHeight = 665
                 });
                 
-                // Assigned before the null check, so a cancelled pick clears the earlier file.
-                // IsActualizarImagen stays true from that earlier pick, though, and the save then
-                // reads a stream from null.
-                mediaFileImagen = file;
-
-                if (mediaFileImagen == null)
+                // A cancelled pick returns null and keeps the earlier file.
+                if (file == null)
                     return;
+
+                mediaFileImagen = file;
 
                 SourceFoto = mediaFileImagen.Path;
 

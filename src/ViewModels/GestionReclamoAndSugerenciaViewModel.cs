@@ -60,9 +60,8 @@ namespace Fenroza.ViewModels
             get
             {
                 // DateTime.Parse uses the current culture and throws if the text is not a date.
-                // "hh" is a 12-hour clock with no AM/PM marker, so 15:30 shows as "03:30".
                 DateTime date = DateTime.Parse(reclamoOrSugerencia.MensajeFechaAndHora);
-                return date.ToString("dd/MM/yyy") + " a las " + date.ToString("hh:mm");
+                return date.ToString("dd/MM/yyy") + " a las " + date.ToString("HH:mm");
             }
         }
 
@@ -105,7 +104,7 @@ namespace Fenroza.ViewModels
                 string Hora = "";
                 if (IsVisibleRespuesta)
                 {
-                    // Uses a 24-hour clock, unlike the received-message time.
+                    // Uses a 24-hour clock, like the received-message time.
                     Hora = DateTime.Parse(reclamoOrSugerencia.RespondidoFecha).ToString("HH:mm");
                 }
                 return Hora;

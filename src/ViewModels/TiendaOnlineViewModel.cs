@@ -13,6 +13,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Drawing;
+using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Xamarin.Forms;
@@ -1212,10 +1213,15 @@ namespace Fenroza.ViewModels
 
         internal void AddProductoDestacado(ProductoBuscadoViewModel productoBuscadoViewModel)
         {
+            if (!ProductosDestacados.Any(p => p.Codigo == productoBuscadoViewModel.Codigo))
+            {
+                ProductosDestacados.Add(productoBuscadoViewModel);
+            }
         }
 
         internal void DeleteProductoDestacado(ProductoBuscadoViewModel productoBuscadoViewModel)
         {
+            ProductosDestacados.Remove(ProductosDestacados.FirstOrDefault(p => p.Codigo == productoBuscadoViewModel.Codigo));
         }
 
         internal void ActualizarVistaDeIconoDeFavoritoEnProductosDestacados(string codigo, bool isProductoFavorito)

@@ -18,10 +18,6 @@ namespace Fenroza.Views
             vm = new HashtagDelProductoViewModel(this, productoBuscadoViewModel);
             BindingContext = vm;
             InitializeComponent();
-            // Runs after InitializeComponent, which creates hashtagDePortada; assigning
-            // ItemsSource here replaces the XAML Hashtags binding. The cast is needed because
-            // Picker.ItemsSource is typed IList.
-            hashtagDePortada.ItemsSource = (IList)TiendaOnlineViewModel.Current.GetHashtags();
         }
 
         /// <summary>

@@ -25,8 +25,7 @@ namespace Fenroza.Lib.Model
       //------------------------------------------------------------------
       public override string ToString()
       {
-         // Minutes are not zero-padded, so 9:05 shows as "9:5" and 8:00 as "8:0".
-         return DiaNombre + " " + HoraInicioHora.ToString() + ":" + HoraInicioMinutos.ToString() + " - " + HoraFinalHora.ToString() + ":" + HoraFinalMinutos.ToString();
+         return DiaNombre + " " + HoraInicioHora.ToString() + ":" + HoraInicioMinutos.ToString("00") + " - " + HoraFinalHora.ToString() + ":" + HoraFinalMinutos.ToString("00");
       }
       //------------------------------------------------------------------
    }
