@@ -75,6 +75,7 @@ namespace Fenroza.Tests
         {
             await a.Esperar();
             VerPortada(a, "Farmacia Demo", "portadas/1.png", "medicamentos", "Atamel 500 mg x 20 tabletas", 2, 4);
+            // Una región de la Farmacia: la Bodega carga sin ella.
             NavegacionTests.Selector(a).SelectedIndex = 0;
             await a.Esperar();
             var icono = a.PaginaActual.Buscar<CircleImage>(c => c.Source is FileImageSource f && f.File == "tienda.png");
