@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.Json.Nodes;
 using System.Threading.Tasks;
 using ApiRest;
 using Fenroza.CustomControls;
@@ -105,11 +106,20 @@ namespace Fenroza.Tests
         {
             using var p = new Prueba();
             p.Recordar(1, Admin, Clave);
+            // La Bodega con dos regiones, como la Farmacia.
+            Prueba.Datos.Agregar("EmpresaGrupos", new JsonObject { ["Id"] = 4, ["EmpresaId"] = 2, ["Nombre"] = "Oriente" });
             p.Arrancar(ElegirRegion);
-            var fila = Prueba.Datos.Filas("UltimosGruposSeleccionados").Single();
-            Assert.Equal(1, fila.Entero("ClienteId"));
-            Assert.Equal(2, fila.Entero("EmpresaGrupoId"));
+            RegionesGuardadas();
             p.Arrancar(RegionRecordada);
+            RegionesGuardadas();
+        }
+
+        /// <summary>Lo que ApiRest guarda para el administrador: Zulia en la Farmacia, Oriente en la Bodega.</summary>
+        static void RegionesGuardadas()
+        {
+            var filas = Prueba.Datos.Filas("UltimosGruposSeleccionados");
+            Assert.All(filas, f => Assert.Equal(1, f.Entero("ClienteId")));
+            Assert.Equal(new[] { (1, 2), (2, 4) }, filas.Select(f => (f.Entero("EmpresaId"), f.Entero("EmpresaGrupoId"))).OrderBy(f => f));
         }
 
         internal static Picker Selector(Arranque a) =>
@@ -126,13 +136,31 @@ namespace Fenroza.Tests
             selector.SelectedIndex = 1;
             await a.Esperar();
             Assert.Equal(2, WebService.EmpresaGrupoId);
+
+            await TiendaTests.CambiarDeTienda(a, "Bodega La Esquina");
+            Assert.Equal(new[] { "Principal", "Oriente" }, Selector(a).ItemsSource.Cast<EmpresaGrupo>().Select(g => g.Nombre));
+            Selector(a).SelectedIndex = 1;
+            await a.Esperar();
+            Assert.Equal(4, WebService.EmpresaGrupoId);
         }
 
-        static Task RegionRecordada(Arranque a)
+        /// <summary>Cada tienda vuelve con su región, en tres idas y vueltas.</summary>
+        static async Task RegionRecordada(Arranque a)
         {
-            Assert.Equal("Zulia", ((EmpresaGrupo)Selector(a).SelectedItem).Nombre);
-            Assert.Equal(2, WebService.EmpresaGrupoId);
-            return Task.CompletedTask;
+            VerRegion(a, "Oriente", 4);
+            for (int vuelta = 0; vuelta < 3; vuelta++)
+            {
+                await TiendaTests.CambiarDeTienda(a, "Farmacia Demo");
+                VerRegion(a, "Zulia", 2);
+                await TiendaTests.CambiarDeTienda(a, "Bodega La Esquina");
+                VerRegion(a, "Oriente", 4);
+            }
+        }
+
+        static void VerRegion(Arranque a, string region, int grupoId)
+        {
+            Assert.Equal(region, ((EmpresaGrupo)Selector(a).SelectedItem)?.Nombre);
+            Assert.Equal(grupoId, WebService.EmpresaGrupoId);
         }
 
         [Fact]

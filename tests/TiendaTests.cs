@@ -33,6 +33,16 @@ namespace Fenroza.Tests
             await a.Esperar();
         }
 
+        /// <summary>El icono redondo de la tienda en la portada → la tienda de ese nombre.</summary>
+        internal static async Task CambiarDeTienda(Arranque a, string nombre)
+        {
+            var icono = a.PaginaActual.Buscar<CircleImage>(c => c.Source is FileImageSource f && f.File == "tienda.png");
+            Assert.True(icono.IsVisible);
+            icono.Tocar();
+            await a.Esperar();
+            await TocarTienda(a, nombre);
+        }
+
         /// <summary>La portada muestra la tienda: título, portada, hashtags, destacados, redes y medios de pago.</summary>
         static void VerPortada(Arranque a, string titulo, string foto, string hashtag, string destacado, int redes, int mediosDePago)
         {
@@ -78,11 +88,7 @@ namespace Fenroza.Tests
             // Una región de la Farmacia: la Bodega carga sin ella.
             NavegacionTests.Selector(a).SelectedIndex = 0;
             await a.Esperar();
-            var icono = a.PaginaActual.Buscar<CircleImage>(c => c.Source is FileImageSource f && f.File == "tienda.png");
-            Assert.True(icono.IsVisible);
-            icono.Tocar();
-            await a.Esperar();
-            await TocarTienda(a, "Bodega La Esquina");
+            await CambiarDeTienda(a, "Bodega La Esquina");
             VerPortada(a, "Bodega La Esquina", "portadas/5.png", "bebidas", "Arroz blanco 1 kg", 1, 3);
             Assert.Equal(2, WebService.EmpresaId);
             Assert.Equal("2", await Xamarin.Essentials.SecureStorage.GetAsync("UltimoEmpresaId"));

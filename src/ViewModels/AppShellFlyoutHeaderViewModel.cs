@@ -122,8 +122,8 @@ namespace Fenroza.ViewModels
         }
 
         /// <summary>
-        /// Every assignment, including restoring the saved choice, posts the selection back to the
-        /// server.
+        /// Every assignment of a group, including restoring the saved choice, posts the selection back
+        /// to the server; null (the list being replaced) posts nothing.
         /// </summary>
         public EmpresaGrupo GrupoDeEmpresaSeleccionada
         {
@@ -133,7 +133,7 @@ namespace Fenroza.ViewModels
                 _GrupoDeEmpresaSeleccionada = value;
                 this.RaisePropertyChanged("GrupoDeEmpresaSeleccionada");
 
-                // Null is stored as group id 0, which means no group filter.
+                // Null is group id 0, which means no group filter.
                 if(_GrupoDeEmpresaSeleccionada == null)
                 {
                     WebService.EmpresaGrupoId = 0;
@@ -143,7 +143,7 @@ namespace Fenroza.ViewModels
                     WebService.EmpresaGrupoId = _GrupoDeEmpresaSeleccionada.Id;
                 }
                  
-                GuardarSeleccionDeGrupoDeEmpresa();
+                if (_GrupoDeEmpresaSeleccionada != null) GuardarSeleccionDeGrupoDeEmpresa();
             }
         }
 
