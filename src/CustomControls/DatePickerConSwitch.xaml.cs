@@ -28,12 +28,12 @@ namespace Fenroza.CustomControls
         {
             try
             {
-                // Null, empty or unparsable input leaves the previous date and disables the
-                // picker, while the switch is still turned on.
+                // Null or empty input turns the switch off. Unparsable input leaves the previous
+                // date and disables the picker, while the switch is still turned on.
                 if (string.IsNullOrEmpty(xfecha))
                 {
                     fecha.IsEnabled = false;
-                    habilitado.IsToggled = true;
+                    habilitado.IsToggled = false;
                 }
                 else
                 {
