@@ -21,12 +21,13 @@ namespace Fenroza.Lib.Model
       //------------------------------------------------------------------
       public TiendaOnline()
       {
-         // MediosDePagosAceptados is not set up here, so its helper throws unless the list is
-         // assigned first.
+         // MediosDePagosAceptados starts empty here, so its helper works before the list is
+         // assigned.
          FotosDePortadas            = new ResultadoFotosDePortada();
          HashtagsDePortada          = new List<Hashtag>();
          RespuestaProductosDestacados = new RespuestaBuscadorDeProductos();
          RedesSociales              = new List<RedSocial>();
+         MediosDePagosAceptados     = new List<MedioDePagoAceptado>();
          PermisosAsignados          = new List<int>();
       }
       //------------------------------------------------------------------
