@@ -180,9 +180,13 @@ namespace Fenroza.Lib.WebServices.Base
             request.ContentType = "application/json";
             request.Method = "POST";
             string parametroSerializado = "";
-            // This is added to this instance's own Service, not to the argument, and it runs
-            // outside the try. A second send on the same Service throws on the duplicate key.
-            this.service.AddParametroJson("InformacionClienteApi", new InformacionClienteApi());
+            // This is added to the argument Service when a parameter table is sent. A second send
+            // on the same Service keeps the entry already present.
+            if ((service.getObjetoParaSerealizar() == null || service.IsParametrosPost())
+                && !service.GetParametrosPost().ContainsKey("InformacionClienteApi"))
+            {
+                service.AddParametroJson("InformacionClienteApi", new InformacionClienteApi());
+            }
             if (service.getObjetoParaSerealizar() != null)
             {
                 parametroSerializado = JsonConvert.SerializeObject(service.getObjetoParaSerealizar());
@@ -217,7 +221,7 @@ namespace Fenroza.Lib.WebServices.Base
 
         /// <summary>
         /// Async form of SendPostJson. A failure sets httpRespuesta to null and returns null
-        /// instead of throwing, except for the parameter add below.
+        /// instead of throwing.
         /// </summary>
         public async Task<HttpResponse> SendPostJsonAsync(Service service)
         {
@@ -226,9 +230,13 @@ namespace Fenroza.Lib.WebServices.Base
             request.ContentType = "application/json";
             request.Method = "POST";
             string parametroSerializado = "";
-            // The client information is added to every request. Being outside the try, a duplicate
-            // key here propagates to the caller.
-            this.service.AddParametroJson("InformacionClienteApi", new InformacionClienteApi());
+            // The client information is added to every request that sends a parameter table. An
+            // entry already present from an earlier send is kept.
+            if ((service.getObjetoParaSerealizar() == null || service.IsParametrosPost())
+                && !service.GetParametrosPost().ContainsKey("InformacionClienteApi"))
+            {
+                service.AddParametroJson("InformacionClienteApi", new InformacionClienteApi());
+            }
             if (service.getObjetoParaSerealizar() != null)
             {
                 parametroSerializado = JsonConvert.SerializeObject(service.getObjetoParaSerealizar());
