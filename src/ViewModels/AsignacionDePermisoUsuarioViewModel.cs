@@ -90,7 +90,7 @@ namespace Fenroza.ViewModels
                     await Application.Current.MainPage.DisplayAlert("Disculpa", "No se pudo obtener una respuesta correcta del servicio, estamos trabajando para solventar este problema.", "Aceptar");
                 }
             }
-            catch (Exception) { }
+            catch (Exception) { await Application.Current.MainPage.DisplayAlert("Disculpa", "No se pudieron guardar los permisos, por favor intenta nuevamente.", "Aceptar"); }
             // The status view stays only after success; otherwise it is hidden so the form can be
             // used again.
             if (!is_operacion_exitosa)
