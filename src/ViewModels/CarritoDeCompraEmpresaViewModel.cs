@@ -208,6 +208,10 @@ namespace Fenroza.ViewModels
             }
             catch (Exception)
             {
+                Acr.UserDialogs.UserDialogs.Instance.HideLoading();
+                TextButtonEnviarCompra = "Enviar pedido";
+
+                await Application.Current.MainPage.DisplayAlert("Disculpa", "No se pudo obtener una respuesta correcta del servicio, estamos trabajando para solventar este problema.", "Aceptar");
             }
         }
 
@@ -227,8 +231,7 @@ namespace Fenroza.ViewModels
 
                 await webService.SendPostJsonAsync();
 
-                // A status other than 200 leaves the button reading "Enviando compra..." and shows
-                // no message.
+                // A status other than 200 resets the button and shows a message.
                 if (webService.StatusCodeIs200())
 	            {
 	                carritoDeCompraEmpresa.ResultadoWebService = Newtonsoft.Json.JsonConvert.DeserializeObject<Fenroza.Lib.Model.ResultadoEnvioCarritoDeCompraWebService>(webService.GetHttpRespuesta().Content);
@@ -249,6 +252,11 @@ namespace Fenroza.ViewModels
                         await Application.Current.MainPage.DisplayAlert("Disculpa", carritoDeCompraEmpresa.ResultadoWebService.Mensaje, "Aceptar");
                     }
 	            }
+                else
+                {
+                    TextButtonEnviarCompra = "Enviar pedido";
+                    await Application.Current.MainPage.DisplayAlert("Disculpa", "No se pudo obtener una respuesta correcta del servicio, estamos trabajando para solventar este problema.", "Aceptar");
+                }
             }
             catch (Exception)
             {
@@ -273,9 +281,13 @@ namespace Fenroza.ViewModels
             else
             {
                 TextButtonEnviarCompra = "Re-intentar envio por WhatsApp";
-                // Answering "No" reopens the chat and asks again, recursing with no limit until
-                // the user answers "Si".
-                await EnviarMensajeDeConfirmacionDeCompraPorWhatsApp(numeroWhatsApp, mensajeWhatsApp);
+                // Answering "No" offers to reopen the chat and ask again; the user may decline.
+                if (await Application.Current.MainPage.DisplayAlert("Enviar pedido por WhatsApp",
+                                                                    "¿Desea volver a intentar enviar su pedido al WhatsApp de " + carritoDeCompraEmpresa.EmpresaNombre + "?",
+                                                                    "Si", "No"))
+                {
+                    await EnviarMensajeDeConfirmacionDeCompraPorWhatsApp(numeroWhatsApp, mensajeWhatsApp);
+                }
             }
         }
 
