@@ -33,7 +33,7 @@ namespace Fenroza.ViewModels
             this.CarritoDeCompra = CarritoDeCompra;
             this.CarritoDeCompraModel = new Fenroza.Lib.Model.CarritoDeCompra();
             // async void: loading finishes after the constructor returns, and the loaded model
-            // replaces CarritoDeCompraModel without raising Empresas.
+            // replaces CarritoDeCompraModel and then raises Empresas.
             CargarCarritoDeCompraGuardado();
         }
 
@@ -65,6 +65,8 @@ namespace Fenroza.ViewModels
                     Fenroza.Lib.Model.CarritoDeCompra carritoDeCompra = JsonConvert.DeserializeObject<Fenroza.Lib.Model.CarritoDeCompra>(carritoDeCompraRaw);
 
                     CarritoDeCompraModel = carritoDeCompra;
+                    RaisePropertyChanged("Empresas");
+                    RaisePropertyChangedIsCarritoVacio();
                 }
             }
             catch (Exception)
