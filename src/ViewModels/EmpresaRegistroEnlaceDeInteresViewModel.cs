@@ -104,14 +104,15 @@ namespace Fenroza.ViewModels
         }
 
         /// <summary>
-        /// Empty or null Url does nothing. Any other text goes to new Uri, which throws if it is
-        /// not an absolute URI.
+        /// Empty or null Url does nothing. Any other text is opened only if it parses as an
+        /// absolute URI; otherwise nothing happens.
         /// </summary>
         public async Task AbriUrlAsync()
         {
-            if(!string.IsNullOrEmpty(this.EnlaceDeInteres.Url))
+            Uri uri;
+            if(!string.IsNullOrEmpty(this.EnlaceDeInteres.Url) && Uri.TryCreate(this.EnlaceDeInteres.Url, UriKind.Absolute, out uri))
             {
-                Device.OpenUri(new Uri(this.EnlaceDeInteres.Url));
+                Device.OpenUri(uri);
             }
         }
     }
