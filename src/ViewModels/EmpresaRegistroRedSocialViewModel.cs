@@ -78,10 +78,11 @@ namespace Fenroza.ViewModels
         public async Task AbriUrlAsync()
         {
             // An empty or null Url opens nothing; a non-empty one that is not an absolute URI
-            // makes the Uri constructor throw.
-            if (!String.IsNullOrEmpty(RedSocial.Url))
+            // opens nothing either.
+            Uri uri;
+            if (!String.IsNullOrEmpty(RedSocial.Url) && Uri.TryCreate(RedSocial.Url, UriKind.Absolute, out uri))
             {
-                Device.OpenUri(new Uri(RedSocial.Url));
+                Device.OpenUri(uri);
             }
         }
 
