@@ -70,8 +70,8 @@ namespace Fenroza.ViewModels
 
             // This async void call is not awaited. The draft replaces EmpresaRegistro only after
             // the storage read completes, which is after the constructor has returned. Bindings
-            // read before that point see the empty record, and no property change is raised when
-            // the swap happens.
+            // read before that point see the empty record, and they are refreshed when the swap
+            // happens.
             this.CargarEmpresaRegistroGuardado();
             // The flag is raised after the load has started rather than after it has finished. A
             // save requested in that gap would serialize the empty record over the stored draft.
@@ -97,7 +97,12 @@ namespace Fenroza.ViewModels
                     {
                         EmpresaRegistro _EmpresaRegistroDeserializado = JsonConvert.DeserializeObject<EmpresaRegistro>(_EmpresaRegistro);
 
-                        this.EmpresaRegistro = _EmpresaRegistroDeserializado;
+                        // Edits made before the read finished take precedence over the draft.
+                        if (JsonConvert.SerializeObject(this.EmpresaRegistro) == JsonConvert.SerializeObject(new EmpresaRegistro()))
+                        {
+                            this.EmpresaRegistro = _EmpresaRegistroDeserializado;
+                            this.RaisePropertyChanged("");
+                        }
                     }
                 }
                 else
