@@ -105,7 +105,7 @@ namespace Fenroza.ViewModels
                     }
                 }
             } catch (Exception) {
-                Empresas = new ObservableCollection<EmpresaViewModel>();
+                Empresas.Clear();
             }
 
             // Reached on both success and failure because the catch does not rethrow, so the
