@@ -201,6 +201,11 @@ namespace Fenroza.ViewModels
                 _LineaSeleccionada = value;
                 if (value != null)
                 {
+                    // Another line drops the sub-line, which belongs to the previous line.
+                    if (Ficha.LineaId != _LineaSeleccionada.Id)
+                    {
+                        Ficha.SubLineaId = 0;
+                    }
                     Ficha.LineaId = _LineaSeleccionada.Id;
                 }
                 RaisePropertyChanged("LineaSeleccionada");
@@ -212,7 +217,7 @@ namespace Fenroza.ViewModels
                     if (_LineaSeleccionada.Id==0)
                     {
                         // SubLineaSeleccionada is set to null after the list is cleared; its
-                        // setter ignores null, so Ficha.SubLineaId keeps its previous value.
+                        // setter ignores null, so Ficha.SubLineaId is reset above.
                         SubLineas = null;
                         SubLineaSeleccionada = null;
                     } else 
