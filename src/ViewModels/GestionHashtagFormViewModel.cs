@@ -185,6 +185,10 @@ namespace Fenroza.ViewModels
                 _LineaSeleccionada = value;
                 if (value != null)
                 {
+                    if (Hashtag.LineaId != _LineaSeleccionada.Id)
+                    {
+                        Hashtag.SubLineaId = 0;
+                    }
                     Hashtag.LineaId = _LineaSeleccionada.Id;
                 }
                 else
