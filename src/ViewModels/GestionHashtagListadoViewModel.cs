@@ -174,6 +174,10 @@ namespace Fenroza.ViewModels
             // Cancel restores the saved order by sorting on Orden and discards the OrdenNuevo
             // swaps.
             Hashtags = Hashtags.OrderBy(o => o.Orden).ToList();
+            foreach (Hashtag Hashtag in Hashtags)
+            {
+                Hashtag.OrdenNuevo = Hashtag.Orden;
+            }
             IsVisibleActivarCambiarOrden = true;
             IsVisibleControlesParaCambiarOrden = false;
 
