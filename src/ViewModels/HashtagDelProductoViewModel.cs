@@ -262,8 +262,8 @@ namespace Fenroza.ViewModels
                     webService.AddParametroJson("NombresDeHashtag", this.NombresDeHashtagTexto);
 
                     await webService.SendPostJsonAsync();
-                    // A response that is not 200 leaves the loading status on screen with no
-                    // alert, because no branch handles it.
+                    // A response that is not 200 hides the loading status, shows an alert and
+                    // lets the user save again.
                     if (webService.StatusCodeIs200() == true)
                     {
                         var resultado = JsonConvert.DeserializeObject<ResultadoWebService>(webService.GetHttpRespuesta().Content);
@@ -289,6 +289,13 @@ namespace Fenroza.ViewModels
 
 
                         }
+                    }
+                    else
+                    {
+                        this.StatusOperacionViewIsVisible = false;
+                        IsVisibleRealizarOperacion = true;
+
+                        await Xamarin.Forms.Application.Current.MainPage.DisplayAlert("Disculpa", "No se pudo obtener una respuesta correcta del servicio, estamos trabajando para solventar este problema.", "Aceptar");
                     }
                 }
                 else
