@@ -65,11 +65,11 @@ namespace Fenroza.ViewModels
 
         private async Task AbrirUrlAsync()
         {
-            // An empty or null Url makes the tap do nothing. A malformed non-empty Url makes the
-            // Uri constructor throw.
-            if (!String.IsNullOrEmpty(this.Url))
+            // An empty or null Url makes the tap do nothing. A malformed non-empty Url is
+            // ignored as well.
+            if (!String.IsNullOrEmpty(this.Url) && Uri.TryCreate(Url, UriKind.Absolute, out Uri uri))
             {
-                Device.OpenUri(new Uri(Url));
+                Device.OpenUri(uri);
             }
         }
     }
