@@ -41,9 +41,9 @@ namespace Fenroza.ViewModels
         /// </summary>
         public async Task LoadFotosDePortada()
         {
-            // The list is cleared in place, so RaisePropertyChanged at the end is the only thing
+            // A new list replaces the old one, so RaisePropertyChanged at the end is the only thing
             // that tells bindings about the new contents.
-            this._ListadoAleatario.Clear();
+            this._ListadoAleatario = new List<HomeFotoDePortadaViewModel>();
             try
             {
                 var webService = new WebService("fenroza/fotosAleatorias.php");
