@@ -37,10 +37,10 @@ namespace Fenroza.ViewModels
         public string IconAwesomeAddCart { get { return "\uf064"; } }
 
         /// <summary>
-        /// Half of the screen height in physical pixels taken from MainDisplayInfo. For example, a
-        /// 1920-pixel display gives 960.
+        /// Half of the screen height in device-independent units, from MainDisplayInfo height divided
+        /// by density. For example, a 1920-pixel display at density 3 gives 320.
         /// </summary>
-        public double AlturaFotosDePortada { get { return DeviceDisplay.MainDisplayInfo.Height / 2; } }
+        public double AlturaFotosDePortada { get { return DeviceDisplay.MainDisplayInfo.Height / DeviceDisplay.MainDisplayInfo.Density / 2; } }
 
         public HomeViewModel()
         {

@@ -87,18 +87,20 @@ namespace Xamarin.Essentials
 
     public struct DisplayInfo
     {
-        public DisplayInfo(double width, double height)
+        public DisplayInfo(double width, double height, double density)
         {
             Width = width;
             Height = height;
+            Density = density;
         }
         public double Width { get; }
         public double Height { get; }
+        public double Density { get; }
     }
 
     public static class DeviceDisplay
     {
-        public static DisplayInfo MainDisplayInfo => new DisplayInfo(1080, 2340);
+        public static DisplayInfo MainDisplayInfo => new DisplayInfo(1080, 2340, 2.625);
     }
 
     public class ShareRequestBase
