@@ -52,9 +52,9 @@ namespace Fenroza.ViewModels
             }
             catch (Exception)
             {
-                // On failure a new collection replaces the bound one without a change
-                // notification, so the view keeps the cleared old list; either way it is empty.
-                Pedidos = new ObservableCollection<PedidoRecibidoViewModel>();
+                // On failure the bound list is cleared of any partially added orders, so it is
+                // empty.
+                Pedidos.Clear();
             }
 
             // The empty message shows both when there are no orders and when loading failed.
