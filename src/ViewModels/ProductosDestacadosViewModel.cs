@@ -90,12 +90,13 @@ namespace Fenroza.ViewModels
         public void Eliminar(ProductoBuscadoViewModel productoBuscadoViewModel)
         {
 
-            if(Get(productoBuscadoViewModel) != null)
+            ProductoBuscadoViewModel encontrado = Get(productoBuscadoViewModel);
+            if(encontrado != null)
             {
 
-                // Removes the instance passed in; if only an equal-code copy is in the list,
-                // Remove finds nothing.
-                ProductosDestacados.Remove(productoBuscadoViewModel);
+                // Removes the list's entry with the same code, which may be a different instance
+                // from the one passed in.
+                ProductosDestacados.Remove(encontrado);
 
                 RaisePropertyChanged("ProductosDestacados");
 
