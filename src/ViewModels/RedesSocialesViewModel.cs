@@ -60,9 +60,9 @@ namespace Fenroza.ViewModels
 
         async void LoadItemsRedesSociales()
         {
-            // Writes the field directly, so no change notification is raised and bindings see the
-            // new list only when they re-read it.
-            _ItemsRedesSociales = await GetListRedesSocialesAsync();
+            // Writes through the property, so a change notification is raised and bindings see the
+            // new list when it arrives.
+            ItemsRedesSociales = await GetListRedesSocialesAsync();
         }
 
         public async Task<List<RedSocial>> GetListRedesSocialesAsync()
