@@ -723,7 +723,7 @@ namespace Fenroza.ViewModels
             if (!string.IsNullOrEmpty(Fenroza.Lib.WebServices.Base.WebService.DeepLink))
             {
                 EnlaceProfundo enlaceProfundo = new EnlaceProfundo(Fenroza.Lib.WebServices.Base.WebService.DeepLink);
-                if (!string.IsNullOrEmpty(enlaceProfundo.GetValueEmpresaId()))
+                if (!string.IsNullOrEmpty(enlaceProfundo.GetValueEmpresaId()) && int.TryParse(enlaceProfundo.GetValueEmpresaId(), out _))
                 {
                     ultimo_empresa_id = enlaceProfundo.GetValueEmpresaId();
                     await Xamarin.Essentials.SecureStorage.SetAsync("UltimoEmpresaId", ultimo_empresa_id);
@@ -747,9 +747,10 @@ namespace Fenroza.ViewModels
                 return 0;
             }
 
-            // The stored value is expected to be numeric. A non-numeric value makes int.Parse
-            // throw a FormatException.
-            return int.Parse(ultimo_empresa_id);
+            // The stored value is expected to be numeric. A non-numeric value is treated as
+            // no shop selected (0).
+            int empresaIdGuardada;
+            return int.TryParse(ultimo_empresa_id, out empresaIdGuardada) ? empresaIdGuardada : 0;
 
         }
 
