@@ -46,13 +46,12 @@ namespace Fenroza.Views
 
 
         /// <summary>
-        /// Requires the BindingContext to be a MenuDelUsuarioViewModel; otherwise the cast yields
-        /// null and the name update throws. The name is refreshed from the session before the alert
-        /// is shown.
+        /// The name shown from the BindingContext, the shared store view model set in the constructor,
+        /// is refreshed from the session before the alert is shown.
         /// </summary>
         internal async void ClienteActulizacionDatosExitoso(String mensaje)
         {
-            (this.BindingContext as MenuDelUsuarioViewModel).NombreDelCliente = UserSesion.geNombreDeUsuario();
+            (this.BindingContext as TiendaOnlineViewModel).NombreDelCliente = UserSesion.geNombreDeUsuario();
             await DisplayAlert("Exito", mensaje, "Aceptar");
 
         }
