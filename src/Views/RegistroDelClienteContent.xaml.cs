@@ -303,6 +303,14 @@ namespace Fenroza.Views
                 return false;
             }
 
+            DateTime fechaDeNacimiento;
+            if (this.fechaDeNacimientoMes.SelectedItem == null || !DateTime.TryParse(this.fechaDeNacimientoYear.Text + "-" + ((Mes)this.fechaDeNacimientoMes.SelectedItem).Numero + "-" + this.fechaDeNacimientoDia.Text, out fechaDeNacimiento))
+            {
+                await DisplayAlert("Disculpa", "Debe ingresar una fecha de nacimiento válida", "Aceptar");
+                this.fechaDeNacimientoDia.Focus();
+                return false;
+            }
+
             if (this.tipoGenero.SelectedIndex == -1)
             {
                 await DisplayAlert("Disculpa", "Debe seleccionar su tipo de genero", "Aceptar");
