@@ -41,14 +41,14 @@ namespace Fenroza.ViewModels
         public ICommand CommandAbrirUrl => new DelegateCommand(async () => await AbrirUrlAsyc());
 
         /// <summary>
-        /// A null or empty Url does nothing; a non-empty Url that is not absolute makes the Uri
-        /// constructor throw.
+        /// A null or empty Url does nothing, nor does a non-empty Url that is not absolute.
         /// </summary>
         private async Task AbrirUrlAsyc()
         {
-            if (!string.IsNullOrEmpty(enlaceDeInteres.Url)) 
+            Uri uri;
+            if (!string.IsNullOrEmpty(enlaceDeInteres.Url) && Uri.TryCreate(enlaceDeInteres.Url, UriKind.Absolute, out uri)) 
             {
-                Device.OpenUri(new Uri(enlaceDeInteres.Url));
+                Device.OpenUri(uri);
             }
         }
     }

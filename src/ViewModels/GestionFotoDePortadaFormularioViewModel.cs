@@ -487,11 +487,10 @@ namespace Fenroza.ViewModels
 
         private async Task AbrirUrlAsync()
         {
-            if (!string.IsNullOrEmpty(UrlAndContViewsUrl))
+            // A relative or malformed link opens nothing.
+            Uri uri;
+            if (!string.IsNullOrEmpty(UrlAndContViewsUrl) && Uri.TryCreate(UrlAndContViewsUrl, UriKind.Absolute, out uri))
             {
-                // The Uri constructor throws on a relative or malformed link, and nothing catches
-                // it here.
-                var uri = new Uri(UrlAndContViewsUrl);
                 Device.OpenUri(uri);
             }
         }

@@ -301,9 +301,9 @@ namespace Fenroza.ViewModels
 
         private async Task AbrirUrlAsync()
         {
-            if (!string.IsNullOrEmpty(FotoDePortada.Url))
+            Uri uri;
+            if (!string.IsNullOrEmpty(FotoDePortada.Url) && Uri.TryCreate(FotoDePortada.Url, UriKind.Absolute, out uri))
             {
-                var uri = new Uri(FotoDePortada.Url);
                 Device.OpenUri(uri);
             }
             

@@ -145,9 +145,10 @@ namespace Fenroza.ViewModels
         void AbrirRedSocialAsync()
         {
 
-            if (!string.IsNullOrEmpty(redSocial.Url))
+            Uri uri;
+            if (!string.IsNullOrEmpty(redSocial.Url) && Uri.TryCreate(redSocial.Url, UriKind.Absolute, out uri))
             {
-                Device.OpenUri(new System.Uri(redSocial.Url));
+                Device.OpenUri(uri);
             }
             
         }
