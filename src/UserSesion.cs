@@ -105,7 +105,7 @@ public class UserSesion : ResultadoWebService
             if (!string.IsNullOrEmpty(WebService.DeepLink))
             {
                 var eu = new EnlaceProfundo(WebService.DeepLink);
-                if (!string.IsNullOrEmpty(eu.GetValueEmpresaId()))
+                if (!string.IsNullOrEmpty(eu.GetValueEmpresaId()) && int.TryParse(eu.GetValueEmpresaId(), out _))
                 {
                     ultimo_empresa_id = eu.GetValueEmpresaId();
                     await SecureStorage.SetAsync("UltimoEmpresaId", ultimo_empresa_id);
