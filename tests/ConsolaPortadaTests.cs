@@ -86,10 +86,18 @@ namespace Fenroza.Tests
             await a.Esperar();
             Assert.Same(listado, a.PaginaActual);
 
+            // Un cambio de orden cancelado no cuenta en el siguiente.
             ((View)listado.Etiqueta("Cambiar orden").Parent).Tocar();
             await a.Esperar();
             ((ContentView)FilaDeHashtag(listado, "genericos")).Content.Tocar();
             var subir = listado.Etiqueta("\uF062");
+            subir.Tocar();
+            listado.Etiqueta("Cancelar").Tocar();
+            await a.Esperar();
+
+            ((View)listado.Etiqueta("Cambiar orden").Parent).Tocar();
+            await a.Esperar();
+            ((ContentView)FilaDeHashtag(listado, "genericos")).Content.Tocar();
             subir.Tocar();
             subir.Tocar();
             listado.Etiqueta("Aplicar").Tocar();
@@ -97,6 +105,16 @@ namespace Fenroza.Tests
             Assert.Contains("Exito: Se cambió el orden de los hashtags de portada", a.Alertas);
             Assert.Equal(new[] { "#medicamentos", "#ofertas", "#genericos", "#cuidadopersonal", "#vitaminas (Desactivado)" },
                 listado.FindByName<StackLayout>("hashtags").Children.Select(v => ((GestionHashtagViewModel)v.BindingContext).NombreConHashtagAndStatus));
+
+            // Otra línea para un hashtag con sub-línea: la sub-línea de la línea anterior no queda.
+            ((ContentView)FilaDeHashtag(listado, "vitaminas")).Content.Tocar();
+            await a.Esperar();
+            var lineas = a.PaginaActual.Buscar<Picker>();
+            lineas.SelectedItem = lineas.ItemsSource.Cast<object>().First(o => o.ToString() == "Cuidado personal");
+            a.PaginaActual.Boton("Guardar cambios").SendClicked();
+            await a.Esperar();
+            var vitaminas = Prueba.Datos.Buscar("Hashtags", "Id", 4);
+            Assert.Equal((2, 0), (vitaminas.Entero("LineaId"), vitaminas.Entero("SubLineaId")));
         }
 
         static async Task VerEnLaPortadaYEliminarHashtag(Arranque a)
