@@ -186,6 +186,13 @@ namespace Fenroza.Tests
             await a.Esperar();
             Assert.Equal("Disculpa: La confirmación de su correo no es igual, Por favor verifique", a.Alertas.Last());
 
+            // Sin el día de nacimiento el formulario lo pide.
+            LlenarRegistro(form, "30111222", "marta@fenroza.test", "marta@fenroza.test");
+            form.FindByName<Entry>("fechaDeNacimientoDia").Text = "";
+            form.FindByName<Button>("buttonRegistrar").SendClicked();
+            await a.Esperar();
+            Assert.Equal("Disculpa: Debe ingresar una fecha de nacimiento válida", a.Alertas.Last());
+
             Assert.Same(form, a.PaginaActual);
             Assert.Equal(clientes, Prueba.Datos.Filas("Clientes").Count);
         }
