@@ -153,6 +153,17 @@ namespace Fenroza.Tests
             await a.Esperar();
             Assert.Empty(Prueba.Datos.Filas("ClienteCompras"));
             Assert.Single(CarritoDeCompraViewModel.Current.Empresas);
+
+            // Enviado, pero sin confirmar el WhatsApp ni querer reintentarlo: el carrito de la tienda queda para reintentar.
+            a.Respuestas.Enqueue("Si");
+            EmpresaDelCarrito(a).Boton("Enviar pedido").SendClicked();
+            await a.Esperar();
+            foreach (var respuesta in new[] { "Aceptar", "Aceptar", "No", "No" }) a.Respuestas.Enqueue(respuesta);
+            a.PaginaActual.Boton("Aceptar").SendClicked();
+            await a.Esperar();
+            Assert.Single(Xamarin.Forms.OpenWhatsApp.Chat.Abiertos);
+            Assert.Single(Prueba.Datos.Filas("ClienteCompras"));
+            Assert.NotNull(EmpresaDelCarrito(a).Boton("Re-intentar envio por WhatsApp"));
         }
 
         [Fact]
