@@ -36,7 +36,7 @@ namespace Fenroza.Tests
             registro.Boton("Cargar logo").SendClicked();
             await a.Esperar();
 
-            // Un grupo (con su ubicación: la empresa es nueva, gap D15) y en él una sucursal con horario y foto.
+            // Un grupo (con su ubicación: la empresa es nueva) y en él una sucursal con horario y foto.
             await Pulsar(a, registro, "Grupos de empresas");
             await Pulsar(a, a.PaginaActual, "Agregar nuevo grupo");
             var grupo = Assert.IsType<EmpresaRegistroFormGrupoPage>(a.PaginaActual);
@@ -191,7 +191,7 @@ namespace Fenroza.Tests
             await Pulsar(a, registro, "Grupos de empresas");
             var grupos = a.PaginaActual;
             Assert.Contains("Zulia", a.Pantalla());
-            // El grupo de una empresa ya registrada no muestra la ubicación (gap D15).
+            // El grupo de una empresa ya registrada no muestra la ubicación.
             grupos.Buscar<Frame>(f => f.Descendientes().OfType<Label>().Any(l => l.Text == "Caracas")).Tocar();
             await a.Esperar();
             Assert.DoesNotContain(a.PaginaActual.Descendientes(true).OfType<Entry>(), e => e.Placeholder == "Ingrese el valor de latitud ");
