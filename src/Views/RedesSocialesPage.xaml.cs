@@ -26,7 +26,7 @@ namespace Fenroza.Views
             
             foreach (RedSocial redSocial in listaRedesSociales)
             {
-                ((StackLayout)redesSociales).Children.Add(new RedSocialButtonView(redSocial));
+                redesSociales.Children.Add(new RedSocialButtonView(redSocial));
             }
         }
     }

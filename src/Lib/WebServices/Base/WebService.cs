@@ -155,7 +155,7 @@ namespace Fenroza.Lib.WebServices.Base
                 var response = new HttpResponse
                 {
                     Content = content,
-                    HttpStatusCode = ((HttpWebResponse)httpResponse).StatusCode
+                    HttpStatusCode = httpResponse.StatusCode
                 };
                 return response;
             }
