@@ -109,8 +109,7 @@ namespace Fenroza.Tests
             // Otra línea para un hashtag con sub-línea: la sub-línea de la línea anterior no queda.
             ((ContentView)FilaDeHashtag(listado, "vitaminas")).Content.Tocar();
             await a.Esperar();
-            var lineas = a.PaginaActual.Buscar<Picker>();
-            lineas.SelectedItem = lineas.ItemsSource.Cast<object>().First(o => o.ToString() == "Cuidado personal");
+            ConsolaTests.Elegir(a.PaginaActual, 0, "Cuidado personal");
             a.PaginaActual.Boton("Guardar cambios").SendClicked();
             await a.Esperar();
             var vitaminas = Prueba.Datos.Buscar("Hashtags", "Id", 4);

@@ -141,7 +141,7 @@ namespace Fenroza.Tests
         }
 
         /// <summary>Elige en el selector n.º n de la página la opción de ese texto.</summary>
-        static void Elegir(Page pagina, int n, string texto)
+        internal static void Elegir(Page pagina, int n, string texto)
         {
             var selector = pagina.Descendientes().OfType<Picker>().ElementAt(n);
             selector.SelectedItem = selector.ItemsSource.Cast<object>().First(o => o.ToString() == texto);
