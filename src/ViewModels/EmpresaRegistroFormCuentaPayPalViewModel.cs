@@ -100,13 +100,13 @@ namespace Fenroza.ViewModels
             {
                 return EmpresaCuentaPayPal.IsZelle;
             }
-            // Setting Zelle always sets IsPayPal to the opposite value and raises it. Because of
-            // that, the check below never finds both flags true.
+            // Turning Zelle on clears PayPal and raises it; turning it off leaves PayPal as it is.
+            // Because of that, the check below never finds both flags true.
             set
             {
                 EmpresaCuentaPayPal.IsZelle = value;
                 RaisePropertyChanged("IsZelle");
-                EmpresaCuentaPayPal.IsPayPal = !value;
+                EmpresaCuentaPayPal.IsPayPal &= !value;
                 RaisePropertyChanged("IsPayPal");
                 if (EmpresaCuentaPayPal.IsZelle && EmpresaCuentaPayPal.IsPayPal)
                 {

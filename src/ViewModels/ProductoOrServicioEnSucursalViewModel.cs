@@ -80,7 +80,7 @@ namespace Fenroza.ViewModels
         {
             // The form page is built without arguments, so it receives neither this row nor its
             // product.
-            Navigation.PushAsync(new ProductoOrServicioEnSucursalFormPage());
+            await Navigation.PushAsync(new ProductoOrServicioEnSucursalFormPage());
 
         }
 

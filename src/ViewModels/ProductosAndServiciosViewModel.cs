@@ -116,10 +116,11 @@ namespace Fenroza.ViewModels
 
         async Task RealizarBusquedaAsync()
         {
-            // BuscarProductos is not awaited, so ReloadDatos runs before the search completes.
+            // BuscarProductos sends synchronously, so a successful search has filled the list before
+            // the view redraws; the list page itself stays open.
             BuscarProductos();
 
-            ReloadDatos();
+            IViewModel.ReloadVista();
         }
 
         /// <summary>
@@ -153,6 +154,10 @@ namespace Fenroza.ViewModels
                     if (!resultado.IsOperacionExitosa)
                     {
                         await Xamarin.Forms.Application.Current.MainPage.DisplayAlert("Disculpa", resultado.Mensaje, "Aceptar");
+                    }
+                    else
+                    {
+                        EmpresaProductos = JsonConvert.DeserializeObject<List<EmpresaProducto>>(JsonConvert.SerializeObject(resultado.Datos));
                     }
 
                 }
