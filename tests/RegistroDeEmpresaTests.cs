@@ -87,11 +87,12 @@ namespace Fenroza.Tests
             var payPal = a.PaginaActual;
             Escribir(payPal, "Ingrese dirección de correo", "cobros@farmacianueva.test");
             Elegir(Tras<Picker>(payPal, "Seleccione la moneda con la cual va aceptar pagos en esta cuenta:"), "Dólar");
-            var zelle = Tras<Switch>(payPal, "PayPal");
-            zelle.IsToggled = true;
-            zelle.IsToggled = false;
-            Assert.False(payPal.Buscar<Switch>().IsToggled); // quitar Zelle deja ambos apagados
-            payPal.Buscar<Switch>().IsToggled = true;
+            var interruptorPayPal = payPal.Buscar<Switch>();
+            var interruptorZelle = Tras<Switch>(payPal, "PayPal");
+            interruptorZelle.IsToggled = true;
+            interruptorZelle.IsToggled = false;
+            Assert.False(interruptorPayPal.IsToggled); // quitar Zelle deja ambos apagados
+            interruptorPayPal.IsToggled = true;
             await Pulsar(a, payPal, "Agregar nueva cuenta");
             await a.Atras();
 

@@ -157,7 +157,7 @@ namespace Fenroza.ViewModels
                     }
                     else
                     {
-                        EmpresaProductos = JsonConvert.DeserializeObject<List<EmpresaProducto>>(JsonConvert.SerializeObject(resultado.Datos));
+                        EmpresaProductos = (resultado.Datos as Newtonsoft.Json.Linq.JToken)?.ToObject<List<EmpresaProducto>>();
                     }
 
                 }
